@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ForTests : MonoBehaviour {
+
+    /// <summary>
+    /// Empty.
+    /// </summary>
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class InventoryViewer : GUIElement_ {
+
+	public List<GameObject> Slots = new List<GameObject>(); 
+	
+	/// <summary>
+	/// Slots are filled in order and the index only ever grows, so removing an item never frees its
+	/// slot. More adds than Slots entries run past the end of the list.
+	/// </summary>
+	private int _lastFreeSlotId = 0;
+	
+	// Use this for initialization
+	void Start () {
+	
+		_lastFreeSlotId = 0;
+		HyperConnector.PLC.PlayerInfo.Inventory.AddItemEvent += DisplayItem;
+        HyperConnector.PLC.PlayerInfo.Inventory.RemoveItemEvent += RemoveItem;
+	}
+	
+	
+	
+	/// <summary>
+	/// The copy is drawn one sorting order above its slot and parented to it, so it moves with the
+	/// inventory panel.
+	/// </summary>
+	public void DisplayItem(Item i)
+	{
+		Debug.Log("ADD ITEM TO SLOT " + _lastFreeSlotId );
+		GameObject obj = (GameObject)Instantiate(i.gameObject);
+		obj.transform.position = Slots[_lastFreeSlotId].transform.position;
+		obj.GetComponent<Renderer>().sortingOrder =  Slots[_lastFreeSlotId].GetComponent<Renderer>().sortingOrder + 1;
+		obj.transform.parent = Slots[_lastFreeSlotId].transform;
+		_lastFreeSlotId++;
+	}
+
+	public void RemoveItem(Item i , int slot)
+	{
+        Destroy(i.gameObject);
+    }
+	
+}

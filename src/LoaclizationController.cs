@@ -1,0 +1,60 @@
+using System.Linq;
+using System.Xml.Linq;
+using UnityEngine;
+
+public class LoaclizationController 
+{
+    private XElement _localizationXML;
+
+    /// <summary>
+    /// Matches the key against the "meaning" attribute of top-level TextAsset elements; an unknown
+    /// key logs an error and returns "".
+    /// </summary>
+    public static string GetText(string translated_text)
+    {
+        string value = "";
+        string fileName = "LocalizationTextAsset";
+        
+        var textAsset = (TextAsset) Resources.Load(fileName);
+        var xml = XElement.Parse(textAsset.text);
+
+        var textAssetElements =
+            from el in xml.Elements("TextAsset")
+            where (string) el.Attribute("meaning") == translated_text
+            select el;
+
+        if (textAssetElements.Count() > 0)
+        {
+            // Value joins all descendant text; it is returned when no child matches the culture.
+            value = textAssetElements.First().Value;
+        }
+        else
+        {
+            Debug.LogError("No phrase in localization " + translated_text);
+            return value;
+        }
+        
+        // The culture code names the child element, so "ru" reads <ru>.
+        var translated = textAssetElements.First().Element(GetCulture());
+        if (translated != null)
+        {
+            value = translated.Value;
+        }
+        return value;
+    }
+    
+    public static string GetCulture()
+    {
+        string systemLanguage = Application.systemLanguage.ToString();
+
+        switch (systemLanguage)
+        {
+            case "English":
+                return "en";
+            case "Russian":
+                return "ru";
+            default:
+                return "en";
+        }
+    }
+}

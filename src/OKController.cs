@@ -1,0 +1,49 @@
+using UnityEngine;
+using Odnoklassniki;
+
+public class OKController : MonoBehaviour
+{
+    #region Monobehaviour functions
+
+    private void Start()
+    {
+        Odnoklassniki.OK.Init(delegate(bool success)
+        {
+            if(success)
+            {
+                
+            }
+        });
+    }
+
+    private void Update()
+    {
+        
+    }
+
+    #endregion
+
+    public string IsOKMarket()
+    {
+        string is_ok = null;
+        Odnoklassniki.OK.GetInstallSource(delegate (string response){
+            if(response != null)
+            {
+                is_ok = response;
+            }
+        });
+        return is_ok;
+    }
+
+    public void OKLogin()
+    {
+        Odnoklassniki.OK.Auth(delegate (bool success)
+        {
+            if(success)
+            {
+
+            }
+        });
+    }
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Stores;
+
+public class ShopGUI : GUIElement_
+{
+	/// <summary>
+	/// The item this shop panel is currently showing.
+	/// </summary>
+	public Item CurrentItem;
+}
