@@ -28,7 +28,7 @@ public class AchivmentController : MonoBehaviour
 		}
 		else
 		{
-			quests = Utilities.Deserialize<List<QuestChain>>(Application.streamingAssetsPath + "/Player/achivments.xml");
+			quests = PlayerData.Deserialize<List<QuestChain>>(Application.streamingAssetsPath + "/Player/achivments.xml");
 		}
 
 		
@@ -48,7 +48,7 @@ public class AchivmentController : MonoBehaviour
 		var quests = Application.platform == RuntimePlatform.Android 
 			                  || Application.platform == RuntimePlatform.IPhonePlayer ? 
 				             Utilities.DeserializeFromResources<List<QuestChain>>("Player/achivments_empty") : 
-				             Utilities.Deserialize<List<QuestChain>>(Application.streamingAssetsPath + "/Player/achivments_empty.xml");
+				             PlayerData.Deserialize<List<QuestChain>>(Application.streamingAssetsPath + "/Player/achivments_empty.xml");
 					
 		// A differing chain count means positions no longer line up, so names are left alone.
 		// Per-chain quest counts are not compared here.
@@ -121,7 +121,7 @@ public class AchivmentController : MonoBehaviour
 		}
 		else
 		{
-			Utilities.Serialize(Application.streamingAssetsPath + "/Player/achivments.xml", QuestChains);	
+			PlayerData.Serialize(Application.streamingAssetsPath + "/Player/achivments.xml", QuestChains);	
 		}
 				
 	}

@@ -610,7 +610,7 @@ public class EnviromentController : MonoBehaviour {
     }
 
     public void SwitchLocation(bool left) {
-         PlayerPrefs.SetInt("savedFirstRun", 1);
+         PlayerPrefs.SetInt("SavedFirstRun", 1);
 			StartCoroutine(SwitchLocationCoroutine(left));
     }
 

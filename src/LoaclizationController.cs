@@ -5,6 +5,37 @@ using UnityEngine;
 public class LoaclizationController 
 {
     private XElement _localizationXML;
+    private LanguageDescription _language;
+
+    public event System.Action OnLanguageChange;
+
+    /// <summary>
+    /// The dialogs' language; setting another one raises OnLanguageChange.
+    /// </summary>
+    public LanguageDescription Language
+    {
+        get { return _language; }
+        set
+        {
+            if (_language == value)
+                return;
+            _language = value;
+            if (OnLanguageChange != null)
+                OnLanguageChange();
+        }
+    }
+
+    /// <summary>
+    /// Takes the language saved in the profile, else the system's.
+    /// </summary>
+    public void Init()
+    {
+        LanguageDescription saved = HyperConnector.PLC.PlayerInfo.lang;
+        if (saved != LanguageDescription.None)
+            Language = saved;
+        else
+            Language = GetCulture() == "ru" ? LanguageDescription.Russian : LanguageDescription.English;
+    }
 
     /// <summary>
     /// Matches the key against the "meaning" attribute of top-level TextAsset elements; an unknown

@@ -20,6 +20,7 @@ public class Menu : MonoBehaviour
             _anim.SetBool("IsOpen", value);
             // Activate branches on this cached copy, so set IsOpen before calling Activate.
             _isOpen = value;
+            Activate();
         }
     }
 

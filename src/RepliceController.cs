@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Stores;
 
 /// <summary>
 /// Shows the boss's speech bubble for the current level, after a failed run or after a boss defeat,

@@ -1,0 +1,7 @@
+/// <summary>
+/// Which part of the character a collider belongs to.
+/// </summary>
+public enum BodyParts
+{
+    Body
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The playable characters; None stands for any character in a quest.
+/// </summary>
+public enum CharacterTypes
+{
+    Lil, Fat, Mazo, None
+}
