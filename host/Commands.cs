@@ -113,6 +113,8 @@ public static class Commands
         if (text != null) s += " text \"" + text.text + "\"";
         TextMesh mesh = go.GetComponent<TextMesh>();
         if (mesh != null) s += " text \"" + mesh.text + "\"";
+        SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+        if (sprite != null && sprite.sprite != null) s += " sprite " + sprite.sprite.name;
         Slider slider = go.GetComponent<Slider>();
         if (slider != null) s += " value " + slider.value.ToString(CultureInfo.InvariantCulture);
         Toggle toggle = go.GetComponent<Toggle>();
