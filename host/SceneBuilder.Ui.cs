@@ -11,7 +11,7 @@ using UiButton = UnityEngine.UI.Button;
 public static partial class SceneBuilder
 {
     private static void BuildUi(PlayerController plc, EventController ev, EnviromentController env, BonusController bc, Shop shop,
-        Purchaser purchaser, OKController ok, Camera guiCamera, Item potion)
+        GameFlowController gfc, Purchaser purchaser, OKController ok, Camera guiCamera, Item potion)
     {
         GameObject canvas = Ui("Canvas", null);
         GUIController gui = canvas.AddComponent<GUIController>();
@@ -195,7 +195,8 @@ public static partial class SceneBuilder
         tc.Trainings[3].Objects = new[] { crystal.gameObject };
         accText.SetActive(false);
 
-        ScoreController score = Go("ScoreController", null).AddComponent<ScoreController>();
+        ScoreController score = Ui("Grave", game).AddComponent<ScoreController>();
+        gfc.Score = score;
         score.DiedSlider = died;
         score.LastDiedScoreText = lastDied;
         score.UI_Died_Pos = died.handleRect;

@@ -64,6 +64,7 @@ public static partial class SceneBuilder
         mainCamera.tag = "MainCamera";
         mainCamera.AddComponent<Camera>().orthographicSize = 10;
         mainCamera.AddComponent<CameraTremor>();
+        Box(mainCamera, new Vector3(4, 4, 1), false).enabled = false;
 
         GameObject guiCameraObject = Go("GUICamera", null, new Vector3(1000, 0, -10));
         Camera guiCamera = guiCameraObject.AddComponent<Camera>();
@@ -89,12 +90,12 @@ public static partial class SceneBuilder
             shop.Feature.Add(new Feature { Char = c, Cost = new[] { 30, 60, 90 }, FeatureRepresentation = looks.ToArray() });
         }
 
-        Go("GameFlowController", null).AddComponent<GameFlowController>();
+        GameFlowController gfc = Go("GameFlowController", null).AddComponent<GameFlowController>();
         Go("GoogleAnalytics", null).AddComponent<GoogleAnalyticsV3>();
         Purchaser purchaser = Go("Purchaser", null).AddComponent<Purchaser>();
         OKController ok = Go("OKController", null).AddComponent<OKController>();
 
-        BuildUi(plc, ev, env, bc, shop, purchaser, ok, guiCamera, potion.GetComponent<Item>());
+        BuildUi(plc, ev, env, bc, shop, gfc, purchaser, ok, guiCamera, potion.GetComponent<Item>());
 
         GameObject levelCreator = Go("LevelCreator", null);
         levelCreator.AddComponent<LevelCreator>();

@@ -125,7 +125,7 @@ public class CharacterController_ : MonoBehaviour
 		HyperConnector.GUI.DisplayScore();
 		HyperConnector.GUI.SubstrateBottle(HyperConnector.PLC.PlayerInfo.BottleLevel > 0);
 		HyperConnector.GUI.SetSlowButton(CurrentEnergy >= _POWER_COST);
-		FindObjectOfType<ScoreController>().Init(_startY);
+		HyperConnector.GFC.Score.Init(_startY);
 	}
 
 	public void SetZeroForce()
@@ -202,6 +202,8 @@ public class CharacterController_ : MonoBehaviour
 
 	public void GetHeart()
 	{
+		if (_isDead)
+			return;
 		CurrentLifes = Mathf.Min(MaxLifes, CurrentLifes + _HEART_LIFES);
 		HyperConnector.GUI.DisplayLifes((float)CurrentLifes / MaxLifes);
 	}

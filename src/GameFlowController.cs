@@ -4,10 +4,12 @@ using UnityEngine;
 /// <summary>
 /// Ends a run (death or the level's low point reached), keeps its scores and stars, and restarts,
 /// plays the next level or resets by reloading the scene. What the reload must keep is held in
-/// static fields and handed to the new PlayerInfo in Awake.
+/// static fields and handed to the new PlayerInfo in Awake. Score shows the grave during a run.
 /// </summary>
 public class GameFlowController : MonoBehaviour
 {
+	public ScoreController Score;
+
 	private static bool _reloadLevel;
 	private static int _levelNumber;
 	private static bool _bossPlay;

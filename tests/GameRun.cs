@@ -29,6 +29,21 @@ public sealed class GameRun : IDisposable
         return this;
     }
 
+    /// <summary>Runs frames until the condition holds, failing after the given game seconds.</summary>
+    public GameRun Until(Func<bool> condition, float seconds = 20)
+    {
+        for (int i = 0; i < seconds * 60 && !condition(); i++) Engine.Frame();
+        Assert.True(condition(), "waited " + seconds + " s in vain");
+        return this;
+    }
+
+    /// <summary>From the start screen into a run of the level; the tutorial is passed unless asked for.</summary>
+    public GameRun Play(string level, bool tutorial = false)
+    {
+        if (!tutorial) PlayerPrefs.SetInt("gameTrain", 1);
+        return Do("click StartButton", "click " + level, "wait 0.5", "click PlayButton", "wait 1.5");
+    }
+
     /// <summary>What the start's show command prints for the object.</summary>
     public string Show(string name)
     {

@@ -1,0 +1,97 @@
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    private static Vector3 Position { get { return GameRun.Character.Position; } }
+
+    [Fact]
+    public void ARunFallsSteersAndIsHurtAndHealed()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("Level1");
+            Assert.True(Position.y < -1);
+            Assert.DoesNotContain("text \"0\"", run.Show("ScoreText"));
+            run.Until(() => run.Log.Contains("[sound] piki"));
+            Assert.Contains("fill 0.7 ", run.Show("LifesBar"));
+            run.Until(() => run.Log.Contains("[sound] take_heart"));
+            Assert.Contains("fill 0.95 ", run.Show("LifesBar"));
+            float x = Position.x;
+            run.Do("click LeftButton", "wait 0.3");
+            Assert.True(Position.x < x - 0.5f);
+            run.Do("click PauseButton");
+            float y = Position.y;
+            run.Do("wait 1");
+            Assert.Equal(y, Position.y);
+            run.Do("click ResumeButton", "wait 0.3");
+            Assert.True(Position.y < y);
+        }
+    }
+
+    [Fact]
+    public void PowerAndBottleWorkOnlyWhileThereIsEnergyOrABottle()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("Level1");
+            run.Do("click PowerButton");
+            Assert.Contains("fill 0.5 ", run.Show("EnergyBar"));
+            Assert.Equal(0.5f, Time.timeScale);
+            run.Do("key Z", "wait 3.1");
+            Assert.Equal(1f, Time.timeScale);
+            run.Do("key Z", "click PowerButton");
+            Assert.Contains("fill 0 ", run.Show("EnergyBar"));
+            GameRun.Character.CurrentLifes = 10;
+            run.Do("click BottleButton");
+            Assert.Equal(10, GameRun.Character.CurrentLifes);
+            GameRun.Info.BottleLevel = 2;
+            run.Do("key X", "key X");
+            Assert.Equal(50, GameRun.Character.CurrentLifes);
+        }
+    }
+
+    [Fact]
+    public void EachDamageTypeHurtsWithItsSound()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("Level1");
+            GameObject spikes = HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "Spikes");
+            string[] sounds = { null, "damage_startfire", "damage_blade", "saw", "piki", "damage_tesla", "crush" };
+            foreach (DamageTypes type in new[] { DamageTypes.Cut, DamageTypes.Saw, DamageTypes.Electric, DamageTypes.Crush, DamageTypes.Acid })
+            {
+                int lifes = GameRun.Character.CurrentLifes = GameRun.Character.MaxLifes;
+                GameObject obstacle = (GameObject)Object.Instantiate(spikes, Position + Vector3.down * 2, Quaternion.identity);
+                obstacle.GetComponent<StaticObstacle>().TypesDamage = type;
+                run.Until(() => GameRun.Character.CurrentLifes < lifes, 2);
+                if (sounds[(int)type] != null) Assert.Contains("[sound] " + sounds[(int)type], run.Log);
+            }
+            Assert.Contains("Take 50 damage", run.Log);
+        }
+    }
+
+    [Fact]
+    public void LavaKillsAndTheHammerEndsTheRun()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("Level1");
+            GameObject lava = HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "Lava");
+            Object.Instantiate(lava, Position + Vector3.down * 2, Quaternion.identity);
+            run.Until(() => run.Log.Contains("[sound] damage_startfire"), 2);
+            Assert.Equal(0, GameRun.Character.CurrentLifes);
+            run.Until(() => HyperConnector.MC.CurrentMenu == HyperConnector.MC.EndMenu, 3);
+        }
+        using (GameRun run = new GameRun())
+        {
+            run.Play("Level1");
+            GameObject hammer = HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "Hammer");
+            Object.Instantiate(hammer, Position + Vector3.down * 2, Quaternion.identity);
+            run.Until(() => run.Log.Contains("!!!HAMMER SMASH!!!"), 4);
+            Assert.Contains("[sound] Hammer fall", run.Log);
+            run.Until(() => HyperConnector.MC.CurrentMenu == HyperConnector.MC.EndMenu, 3);
+            Assert.True(GameRun.Character.CurrentLifes > 0);
+        }
+    }
+}
