@@ -120,7 +120,7 @@ public static class Commands
         Toggle toggle = go.GetComponent<Toggle>();
         if (toggle != null) s += toggle.isOn ? " on" : " off";
         Image image = go.GetComponent<Image>();
-        if (image != null) s += " fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + " color " + image.color;
+        if (image != null) s += (image.enabled ? " shown" : " hidden") + " fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + " color " + image.color;
         UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
         if (button != null) s += button.interactable && button.enabled ? " clickable" : " not clickable";
         ButtonActive looks = go.GetComponent<ButtonActive>();

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A shop button with two looks: active (on sale) or pushed (bought).
+/// A shop button with two looks: active (on sale, can be pushed) or pushed (bought).
 /// </summary>
 public class ButtonActive : MonoBehaviour
 {
@@ -15,6 +15,7 @@ public class ButtonActive : MonoBehaviour
 	{
 		IsActive = isActive;
 		GetComponent<Image>().sprite = isActive ? ActiveSprite : PushedSprite;
+		SetInteractible(isActive);
 	}
 
 	public void SetInteractible(bool value)
