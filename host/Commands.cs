@@ -125,6 +125,8 @@ public static class Commands
         if (button != null) s += button.interactable && button.enabled ? " clickable" : " not clickable";
         ButtonActive looks = go.GetComponent<ButtonActive>();
         if (looks != null) s += looks.IsActive ? " on sale" : " bought";
+        CanvasRenderer shade = go.GetComponent<CanvasRenderer>();
+        if (shade != null) s += " alpha " + shade.GetAlpha().ToString(CultureInfo.InvariantCulture);
         CanvasGroup group = go.GetComponent<CanvasGroup>();
         if (group != null) s += " alpha " + group.alpha.ToString(CultureInfo.InvariantCulture);
         Print(s);
