@@ -592,6 +592,7 @@ public class EnviromentController : MonoBehaviour {
         _nextCustomObstacle = Level.Obstacles[0];
         _blockShift = 0;
         _nextelementId = 0;
+        _stop_create_obstacles = false;
         LowPointOfLevel = 0;
         CreateNextObstacle();
     }

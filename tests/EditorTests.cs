@@ -1,0 +1,59 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EditorTests
+{
+    private static string[] Placed() { return Object.FindObjectsOfType<Draggbale>().Select(d => d.name + " " + d.transform.position).ToArray(); }
+
+    private static string LevelFile(GameRun run, string path) { return File.ReadAllText(Path.Combine(run.Folder, "Assets/StreamingAssets/Levels", path)); }
+
+    [Fact]
+    public void TheEditorPlacesSavesLoadsMovesUndoesAndPlaysALevel()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Do("click StartButton", "click Level1", "wait 0.5", "hold LeftControl", "key E", "release LeftControl");
+            Assert.Contains("inactive", run.Show("Canvas"));
+            Assert.False(GameRun.Character.enabled);
+            Assert.Equal(10, Placed().Length);
+            run.Do("tap 20 640", "tap 160 640");
+            Assert.Contains("Spikes(Clone) (0.0, -7.0, 0.0)", Placed());
+            run.Do("tap 20 705");
+            Assert.Equal(3, LevelFile(run, "Main/level1.xml").Split("<Name>Spikes</Name>").Length);
+            run.Do("tap 20 670");
+            Assert.Empty(Placed());
+            run.Do("tap 160 705");
+            Assert.Contains("Spikes(Clone) (0.0, -7.0, 0.0)", Placed());
+            Assert.Contains("CustomWall (-10.0, -10.0, 0.0)", Placed());
+            run.Do("tap 640 360", "tap 704 360");
+            Assert.Contains("Spikes(Clone) (1.8, -7.0, 0.0)", Placed());
+            run.Do("key Z");
+            Assert.Contains("Spikes(Clone) (0.0, -7.0, 0.0)", Placed());
+            run.Do("key T", "frames 1");
+            Assert.Contains(": active", run.Show("Canvas"));
+            Assert.True(GameRun.Character.enabled);
+            Assert.Contains("SET CUSTOM LEVEL", run.Log);
+            Assert.Contains(GameObject.Find("Enviroment Obstacles").GetComponentsInChildren<Transform>(), t => t.name == "Spikes(Clone)" && t.position == new Vector3(0, -7, 0));
+        }
+    }
+
+    [Fact]
+    public void TheEditorPansZoomsSwitchesWorldAndResavesLevels()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Do("click StartButton", "click Level1", "wait 0.5", "hold LeftControl", "key E", "release LeftControl");
+            run.Do("hold DownArrow", "wait 0.5", "release DownArrow", "scroll 1");
+            Assert.True(GameObject.Find("Virtual Player").transform.position.y < -9);
+            Assert.True(Camera.main.orthographicSize > 14);
+            run.Do("tap 300 705", "tap 440 610");
+            Assert.Equal(WorldTypes.Wurm, HyperConnector.ENV.CurrentLevelPrefab.WorldType);
+            Assert.Contains(Placed(), p => p.StartsWith("SublevelExit(Clone)"));
+            run.Do("key B");
+            Assert.Contains("<Name>SublevelExit</Name>", LevelFile(run, "Wurm/level4.xml"));
+            Assert.Contains("<LevelNumber>50</LevelNumber>", LevelFile(run, "Wurm/level50.xml"));
+        }
+    }
+}
