@@ -1,0 +1,40 @@
+using UnityEngine;
+using Xunit;
+
+public class InventoryTests
+{
+    [Fact]
+    public void BoughtItemsFillSlotsAndATapOnASlotUsesIt()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Do("click StartButton", "click LevelChoiceShop", "click BuyItemButton");
+            Assert.Equal(70, GameRun.Info.MoneyCount);
+            Assert.Equal("Potion(Clone)", GameObject.Find("Slot0").transform.GetChild(0).name);
+            GameRun.Info.MoneyCount = 10;
+            run.Do("click BuyItemButton");
+            Assert.Single(GameRun.Info.Inventory.Items);
+            Assert.Equal(0, GameObject.Find("Slot1").transform.childCount);
+            run.Do("tap 496 72", "tap 352 72", "frames 1");
+            Assert.Contains("Slot Slot1 is Empty", run.Log);
+            Assert.Contains("Use Potion(Clone) from slot 0", run.Log);
+            Assert.Empty(GameRun.Info.Inventory.Items);
+            Assert.Equal(0, GameObject.Find("Slot0").transform.childCount);
+        }
+    }
+
+    [Fact]
+    public void TheRefillButtonRefillsLivesThreeTimes()
+    {
+        using (GameRun run = new GameRun())
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                GameRun.Character.CurrentLifes = 10;
+                run.Do("tap 1000 72");
+                Assert.Equal(i < 3 ? GameRun.Character.MaxLifes : 10, GameRun.Character.CurrentLifes);
+            }
+            Assert.Contains("text \"0\"", run.Show("RefillCount"));
+        }
+    }
+}
