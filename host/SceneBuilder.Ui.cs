@@ -214,6 +214,9 @@ public static partial class SceneBuilder
             slot.AddComponent<InventoryButton>().SlotNumber = i;
             viewer.Slots.Add(slot);
         }
+        GameObject bar = Go("ProgressBar", null, new Vector3(1000, 4, 0));
+        Draw(bar, 6, 0.5f);
+        bar.AddComponent<ProgressBar>();
         GameObject refill = Go("RefillButton", null, new Vector3(1005, -4, 0));
         Draw(refill, 1.5f, 1.5f);
         Box(refill, new Vector3(1.5f, 1.5f, 1), false);

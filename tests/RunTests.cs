@@ -11,10 +11,13 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
+            RotationController saw = GameObject.Find("Saw(Clone)").GetComponent<RotationController>();
+            Assert.False(saw.isRotating);
             Assert.True(Position.y < -1);
             Assert.DoesNotContain("text \"0\"", run.Show("ScoreText"));
             run.Until(() => run.Log.Contains("[sound] piki"));
             Assert.Contains("fill 0.7 ", run.Show("LifesBar"));
+            Assert.True(saw.isRotating);
             run.Until(() => run.Log.Contains("[sound] take_heart"));
             Assert.Contains("fill 0.95 ", run.Show("LifesBar"));
             float x = Position.x;
@@ -92,6 +95,32 @@ public class RunTests
             Assert.Contains("[sound] Hammer fall", run.Log);
             run.Until(() => HyperConnector.MC.CurrentMenu == HyperConnector.MC.EndMenu, 3);
             Assert.True(GameRun.Character.CurrentLifes > 0);
+        }
+    }
+
+    [Fact]
+    public void OtherObstaclesPushBreakGiveWayShootAndGrab()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("Level1");
+            Rigidbody body = GameRun.Character.ControllRigidbody;
+            SceneTests.Spawn("Turbine", Position + Vector3.down * 2);
+            run.Until(() => body.velocity.x < -1, 2);
+            GameObject wall = SceneTests.Spawn("WallDecor", Position + Vector3.down * 3);
+            run.Until(() => run.Log.Contains("[sound] irons"), 2);
+            Assert.False(wall.GetComponentInChildren<Rigidbody>().isKinematic);
+            GameObject plank = SceneTests.Spawn("Plank", Position + Vector3.down * 3);
+            run.Until(() => !plank.GetComponent<Collider>().enabled, 2);
+            int lifes = GameRun.Character.CurrentLifes;
+            GameObject turret = SceneTests.Spawn("Turret", Position + Vector3.left * 30);
+            GameObject bullet = (GameObject)Object.Instantiate(turret.GetComponent<ShootingObstacle>().Projectile, Position + Vector3.down * 2, Quaternion.identity);
+            run.Until(() => bullet == null, 2);
+            Assert.Equal(lifes - 20, GameRun.Character.CurrentLifes);
+            run.Until(() => GameObject.Find("Bullet(Clone)") != null, 1.5f);
+            SceneTests.Spawn("GearWheels", Position + Vector3.down * 3 + Vector3.right * 1.5f);
+            run.Until(() => body.GetComponent<CharacterJoint>() != null, 2);
+            Assert.Contains("[sound] death_from_wheel", run.Log);
         }
     }
 }
