@@ -116,7 +116,7 @@ public class iTween : MonoBehaviour
         if (_kind == Kind.Punch)
         {
             Vector3 amount = new Vector3(Get("x"), Get("y"), Get("z"));
-            Apply(_from + amount * (Mathf.Sin(p * Mathf.PI * 6) * (1 - p)));
+            Apply(_from + amount * ((float)System.Math.Sin(p * Mathf.PI * 6) * (1 - p)));
         }
         else Apply(Vector3.LerpUnclamped(_from, _to, Ease(p)));
         if (p < 1) return;

@@ -37,8 +37,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -139,8 +137,6 @@ namespace UnityEngine
             if (before != after) Engine.ActiveChanged(this, after);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public Component AddComponent(Type type)
         {
             if (type == typeof(RectTransform) && !(_transform is RectTransform))
@@ -226,18 +222,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.Trim('/').Split('/');
-                foreach (GameObject go in Engine.LiveObjects())
-                    if (go.transform.parent == null && go.name == parts[0] && go.activeInHierarchy)
-                    {
-                        Transform t = go.transform.Find(string.Join("/", parts.Skip(1)));
-                        if (parts.Length == 1) return go;
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                return null;
-            }
             foreach (GameObject go in Engine.LiveObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
@@ -257,8 +241,6 @@ namespace UnityEngine
         public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
 
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-
-        public bool CompareTag(string t) { return _gameObject.tag == t; }
 
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 
@@ -296,8 +278,6 @@ namespace UnityEngine
         }
 
         internal bool EnabledRaw { get { return _enabled; } }
-
-        public bool isActiveAndEnabled { get { return _enabled && _gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -319,28 +299,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)GetType().GetMethod(methodName,
-                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(this, null));
-        }
-
-        public void StopCoroutine(Coroutine c) { if (c != null) c.Done = true; }
-
         public void StopAllCoroutines() { foreach (Coroutine c in _coroutines) c.Done = true; }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        private IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Messages.Send(this, methodName, null);
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

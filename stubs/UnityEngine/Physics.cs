@@ -42,12 +42,6 @@ namespace UnityEngine
             }
         }
 
-        public bool freezeRotation
-        {
-            get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-            set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
-        }
-
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
@@ -79,8 +73,6 @@ namespace UnityEngine
         public void AddRelativeTorque(float x, float y, float z) { AddRelativeTorque(new Vector3(x, y, z)); }
 
         public void MovePosition(Vector3 p) { transform.position = p; }
-
-        public void MoveRotation(Quaternion q) { transform.rotation = q; }
 
         internal void Integrate(float dt, Vector3 startPosition, Quaternion startRotation)
         {

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
         public static string persistentDataPath { get; private set; }
         public static int loadedLevel { get { return 0; } }
-        public static bool isPlaying { get { return true; } }
 
         internal static void SetRunFolder(string folder)
         {
@@ -46,7 +45,6 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static double timeAsDouble { get; private set; }
         public static float time { get { return (float)timeAsDouble; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         internal static bool inFixedTimeStep;
         private static float _deltaTime;
 
@@ -126,8 +124,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return _held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
-        public static bool GetMouseButton(int button) { return _held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return _down.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return _up.Contains(KeyCode.Mouse0 + button); }
 
@@ -192,8 +188,6 @@ namespace UnityEngine
             return text;
         }
 
-        public static void Label(Rect position, string text) { }
-
         public static void BeginGroup(Rect position) { _groups.Push(new Vector2(position.x, position.y)); }
 
         public static void EndGroup() { _groups.Pop(); }
@@ -237,12 +231,7 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { _values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0) { return _values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { _values[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static void SetString(string key, string value) { _values[key] = value; }
         public static bool HasKey(string key) { return _values.ContainsKey(key); }
-        public static void DeleteKey(string key) { _values.Remove(key); }
     }
 
     public class TextAsset : Object

@@ -147,7 +147,6 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5;
-        public float fieldOfView = 60;
         public Color backgroundColor;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -173,13 +172,6 @@ namespace UnityEngine
             Vector3 local = new Vector3((p.x / Screen.width - 0.5f) * w, (p.y / Screen.height - 0.5f) * h, p.z);
             return transform.position + transform.rotation * local;
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            float h = orthographicSize * 2, w = h * aspect;
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            return new Vector3((local.x / w + 0.5f) * Screen.width, (local.y / h + 0.5f) * Screen.height, local.z);
-        }
     }
 
     public struct AnimatorStateInfo
@@ -202,7 +194,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { _parameters[name] = value; }
         public bool GetBool(string name) { return _parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public void SetTrigger(string name) { _parameters[name] = true; }
-        public void ResetTrigger(string name) { _parameters[name] = false; }
         public void SetInteger(string name, int value) { _parameters[name] = value; }
         public int GetInteger(string name) { return _parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
         public void SetFloat(string name, float value) { _parameters[name] = value; }
@@ -232,7 +223,6 @@ namespace UnityEngine
         public float volume = 1;
         public float pitch = 1;
         public bool loop;
-        public bool mute;
         private double _playingUntil = double.NegativeInfinity;
 
         public bool isPlaying { get { return Time.timeAsDouble < _playingUntil; } }

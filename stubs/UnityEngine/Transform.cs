@@ -62,8 +62,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 
         public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
