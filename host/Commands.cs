@@ -114,12 +114,13 @@ public static class Commands
         TextMesh mesh = go.GetComponent<TextMesh>();
         if (mesh != null) s += " text \"" + mesh.text + "\"";
         SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
-        if (sprite != null && sprite.sprite != null) s += " sprite " + sprite.sprite.name;
+        Image image = go.GetComponent<Image>();
+        Sprite art = sprite != null ? sprite.sprite : image != null ? image.sprite : null;
+        if (art != null) s += " sprite " + art.name;
         Slider slider = go.GetComponent<Slider>();
         if (slider != null) s += " value " + slider.value.ToString(CultureInfo.InvariantCulture);
         Toggle toggle = go.GetComponent<Toggle>();
         if (toggle != null) s += toggle.isOn ? " on" : " off";
-        Image image = go.GetComponent<Image>();
         if (image != null) s += (image.enabled ? " shown" : " hidden") + " fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + " color " + image.color;
         UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
         if (button != null) s += button.interactable && button.enabled ? " clickable" : " not clickable";

@@ -50,6 +50,8 @@ public class EndTests
             Assert.Contains("Defeat the fire pit lord", run.Log);
             run.Do("wait 1.1");
             Assert.Contains("Back so soon? Fall again.", run.Show("DialogText"));
+            run.Do("click WinBackButton");
+            Assert.Contains("sprite Fire pit lord defeated", run.Show("BossFire Icon"));
         }
     }
 
