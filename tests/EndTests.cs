@@ -66,6 +66,7 @@ public class EndTests
             Assert.Contains("WURM CREATE", run.Log);
             Assert.Contains("LEVEL PATH Levels/Wurm/level", run.Log);
             Assert.False(HyperConnector.ENV.enabled);
+            Assert.Equal(Color.red, GameObject.Find("SublevelExit(Clone)").transform.Find("Glow").GetComponent<SpriteRenderer>().color);
             run.Until(() => GameRun.Character.Position.x > -10, 8);
             run.Do("frames 1");
             Assert.Null(GameObject.Find("Wurm Sublevel"));

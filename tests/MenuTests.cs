@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class MenuTests
@@ -14,7 +15,11 @@ public class MenuTests
             Assert.Contains("open", run.Show("ShopMenu"));
             run.Do("click CloseShop");
             Assert.Contains("open", run.Show("StartGame"));
-            run.Do("click StartButton");
+            run.Do("click StartAchievesButton");
+            Assert.Contains("open", run.Show("AchievesMenu"));
+            run.Do("click CloseAchieves", "click StartExitButton");
+            Assert.True(GameObject.Find("ExitMenu").GetComponent<Animator>().GetBool("IsOpen"));
+            run.Do("click ExitNo", "click StartButton");
             Assert.Contains("open", run.Show("LevelChoice"));
             run.Do("click LevelChoiceSettings", "click CloseSettings");
             Assert.Contains("open", run.Show("LevelChoice"));
@@ -27,7 +32,7 @@ public class MenuTests
             Assert.Contains("open", again.Show("LevelChoice"));
             Assert.Contains("text \"321\"", again.Show("MainMoney"));
             again.Do("click LevelChoiceBack", "key Escape");
-            Assert.True(UnityEngine.Engine.HasQuit);
+            Assert.True(Engine.HasQuit);
         }
     }
 }
