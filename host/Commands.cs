@@ -126,6 +126,8 @@ public static class Commands
         if (button != null) s += button.interactable && button.enabled ? " clickable" : " not clickable";
         ButtonActive looks = go.GetComponent<ButtonActive>();
         if (looks != null) s += looks.IsActive ? " on sale" : " bought";
+        Animator animator = go.GetComponent<Animator>();
+        if (animator != null && animator.CurrentState != "") s += " playing " + animator.CurrentState;
         CanvasRenderer shade = go.GetComponent<CanvasRenderer>();
         if (shade != null) s += " alpha " + shade.GetAlpha().ToString(CultureInfo.InvariantCulture);
         CanvasGroup group = go.GetComponent<CanvasGroup>();

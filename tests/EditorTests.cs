@@ -48,6 +48,8 @@ public class EditorTests
             run.Do("hold DownArrow", "wait 0.5", "release DownArrow", "scroll 1");
             Assert.True(GameObject.Find("Virtual Player").transform.position.y < -9);
             Assert.True(Camera.main.orthographicSize > 14);
+            run.Do("tap 160 670", "type 7");
+            Assert.Equal(7, Object.FindObjectOfType<LevelCreator>().CurrentLevel);
             run.Do("tap 300 705", "tap 440 610");
             Assert.Equal(WorldTypes.Wurm, HyperConnector.ENV.CurrentLevelPrefab.WorldType);
             Assert.Contains(Placed(), p => p.StartsWith("SublevelExit(Clone)"));
