@@ -96,7 +96,7 @@ public class GameFlowController : MonoBehaviour
 	/// <summary>
 	/// Stars by the lives kept: 3 with at least two thirds, 2 with at least one third, else 1.
 	/// </summary>
-	public static int Stars(int lifes, int maxLifes)
+	private static int Stars(int lifes, int maxLifes)
 	{
 		if (lifes * 3 >= maxLifes * 2)
 			return 3;
