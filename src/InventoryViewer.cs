@@ -6,8 +6,7 @@ public class InventoryViewer : GUIElement_ {
 	public List<GameObject> Slots = new List<GameObject>(); 
 	
 	/// <summary>
-	/// Slots are filled in order and the index only ever grows, so removing an item never frees its
-	/// slot. More adds than Slots entries run past the end of the list.
+	/// The first slot that holds no item; a slot that a use emptied is free again.
 	/// </summary>
 	private int _lastFreeSlotId = 0;
 	
@@ -27,12 +26,12 @@ public class InventoryViewer : GUIElement_ {
 	/// </summary>
 	public void DisplayItem(Item i)
 	{
+		_lastFreeSlotId = Slots.FindIndex(s => s.transform.childCount == 0);
 		Debug.Log("ADD ITEM TO SLOT " + _lastFreeSlotId );
 		GameObject obj = (GameObject)Instantiate(i.gameObject);
 		obj.transform.position = Slots[_lastFreeSlotId].transform.position;
 		obj.GetComponent<Renderer>().sortingOrder =  Slots[_lastFreeSlotId].GetComponent<Renderer>().sortingOrder + 1;
 		obj.transform.parent = Slots[_lastFreeSlotId].transform;
-		_lastFreeSlotId++;
 	}
 
 	public void RemoveItem(Item i , int slot)

@@ -11,15 +11,22 @@ public class InventoryTests
             run.Do("click StartButton", "click LevelChoiceShop", "click BuyItemButton");
             Assert.Equal(70, GameRun.Info.MoneyCount);
             Assert.Equal("Potion(Clone)", GameObject.Find("Slot0").transform.GetChild(0).name);
-            GameRun.Info.MoneyCount = 10;
-            run.Do("click BuyItemButton");
-            Assert.Single(GameRun.Info.Inventory.Items);
-            Assert.Equal(0, GameObject.Find("Slot1").transform.childCount);
-            run.Do("tap 496 72", "tap 352 72", "frames 1");
+            run.Do("tap 496 72");
             Assert.Contains("Slot Slot1 is Empty", run.Log);
+            GameRun.Info.MoneyCount = 300;
+            run.Do("click BuyItemButton", "click BuyItemButton", "click BuyItemButton");
+            Assert.Equal(3, GameRun.Info.Inventory.Items.Count);
+            Assert.Equal(240, GameRun.Info.MoneyCount);
+            run.Do("tap 352 72", "frames 1");
             Assert.Contains("Use Potion(Clone) from slot 0", run.Log);
-            Assert.Empty(GameRun.Info.Inventory.Items);
             Assert.Equal(0, GameObject.Find("Slot0").transform.childCount);
+            run.Do("click BuyItemButton");
+            Assert.Equal("Potion(Clone)", GameObject.Find("Slot0").transform.GetChild(0).name);
+            GameRun.Info.MoneyCount = 10;
+            run.Do("tap 352 72", "click BuyItemButton");
+            Assert.Equal(2, GameRun.Info.Inventory.Items.Count);
+            Assert.Equal(0, GameObject.Find("Slot0").transform.childCount);
+            Assert.DoesNotContain("[exception]", run.Log);
         }
     }
 
