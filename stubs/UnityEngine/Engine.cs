@@ -183,8 +183,8 @@ namespace UnityEngine
             Time.BeginFrame();
             Input.BeginFrame();
             RunStarts();
-            Time.inFixedTimeStep = true;
             _fixedAccumulator += Time.deltaTime;
+            Time.inFixedTimeStep = true;
             while (_fixedAccumulator >= FrameTime - 1e-7)
             {
                 _fixedAccumulator -= FrameTime;

@@ -102,8 +102,8 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            foreach (KeyCode k in _press) { if (_held.Add(k)) _down.Add(k); }
             foreach (KeyCode k in _release) { if (_held.Remove(k)) _up.Add(k); }
+            foreach (KeyCode k in _press) { if (_held.Add(k)) _down.Add(k); }
             _press.Clear();
             _release.Clear();
             if (_click) { _down.Add(KeyCode.Mouse0); _up.Add(KeyCode.Mouse0); }
