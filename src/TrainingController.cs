@@ -36,6 +36,9 @@ public class TrainingController : MonoBehaviour
 		text.SetActive(true);
 	}
 
+	/// <summary>
+	/// Puts the objects back under their parents with their buttons enabled again.
+	/// </summary>
 	public void ReturnToParent(GameObject[] objects)
 	{
 		foreach (GameObject o in objects)
@@ -45,6 +48,9 @@ public class TrainingController : MonoBehaviour
 			{
 				o.transform.SetParent(parent);
 				_parents.Remove(o);
+				Button button = o.GetComponent<Button>();
+				if (button != null)
+					button.enabled = true;
 			}
 		}
 	}

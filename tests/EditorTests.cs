@@ -27,9 +27,9 @@ public class EditorTests
             run.Do("tap 160 705");
             Assert.Contains("Spikes(Clone) (0.0, -7.0, 0.0)", Placed());
             Assert.Contains("CustomWall (-10.0, -10.0, 0.0)", Placed());
-            run.Do("tap 640 360", "tap 704 360");
-            Assert.Contains("Spikes(Clone) (1.8, -7.0, 0.0)", Placed());
-            run.Do("key Z");
+            run.Do("tap 640 360", "tap 704 360", "tap 704 360", "tap 768 360");
+            Assert.Contains("Spikes(Clone) (3.6, -7.0, 0.0)", Placed());
+            run.Do("key Z", "key Z");
             Assert.Contains("Spikes(Clone) (0.0, -7.0, 0.0)", Placed());
             run.Do("key T", "frames 1");
             Assert.Contains(": active", run.Show("Canvas"));

@@ -23,10 +23,13 @@ public class RunTests
             float x = Position.x;
             run.Do("click LeftButton", "wait 0.3");
             Assert.True(Position.x < x - 0.5f);
-            run.Do("click PauseButton");
+            Transform blade = ((GameObject)Object.Instantiate(HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "MovingBlade"), Position + Vector3.right * 30, Quaternion.identity)).transform.Find("Blade");
+            run.Do("frames 2", "click PauseButton");
             float y = Position.y;
+            Vector3 bladeAt = blade.position;
             run.Do("wait 1");
             Assert.Equal(y, Position.y);
+            Assert.Equal(bladeAt, blade.position);
             run.Do("click ResumeButton", "wait 0.3");
             Assert.True(Position.y < y);
         }
@@ -38,7 +41,13 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
+            float y = Position.y;
+            run.Do("frames 30");
+            float before = y - Position.y;
             run.Do("click PowerButton");
+            y = Position.y;
+            run.Do("frames 30");
+            Assert.InRange((y - Position.y) / before, 0.4f, 0.6f);
             Assert.Contains("fill 0.5 ", run.Show("EnergyBar"));
             Assert.Equal(0.5f, Time.timeScale);
             run.Do("key Z", "wait 3.1");

@@ -50,6 +50,11 @@ public class TutorialTests
             AssertResumed(run, "CrystalText");
             Assert.Equal(1, PlayerPrefs.GetInt("gameTrain"));
             Assert.Contains("All trainings passed", run.Log);
+            GameRun.Info.BottleLevel = 1;
+            GameRun.Character.CurrentLifes = 10;
+            run.Do("click BottleButton", "click PauseButton");
+            Assert.Equal(30, GameRun.Character.CurrentLifes);
+            Assert.Contains("open", run.Show("SettingsMenu"));
         }
         using (GameRun again = new GameRun(folder))
         {
