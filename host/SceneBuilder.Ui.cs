@@ -52,12 +52,14 @@ public static partial class SceneBuilder
         gui.BestScoreLocationMenu = Label("BestScoreLocation", choice);
 
         Transform main = mc.MainMenu.transform;
+        // What the game hides and shows itself sits under a panel, so opening the menu leaves it as it is.
+        Transform mainPanel = Ui("MainPanel", main).transform;
         UiButton("PlayButton", main, () => gui.Play(mc.GameMenu));
         UiButton("MainShopButton", main, gui.OpenShop);
         UiButton("MainSettingsButton", main, () => mc.ShowMenu(mc.SettingsMenu));
         UiButton("MainBackButton", main, gui.BackToLevelChoice);
-        gui.MoneyCountMainMenu = Label("MainMoney", main);
-        gui.DistanceMainMenu_count = Label("MainDistance", main);
+        gui.MoneyCountMainMenu = Label("MainMoney", mainPanel);
+        gui.DistanceMainMenu_count = Label("MainDistance", mainPanel);
         gui.ChestMainMenu_count = Label("MainChests", main);
         gui.ChestMainMenu_count.gameObject.AddComponent<ShowChestCount>().type = BonusTypes.Chest;
         gui.CardMainMenu_count = Label("MainCards", main);
@@ -80,9 +82,10 @@ public static partial class SceneBuilder
         gui.LifesBonusProgressBar = Picture("LifesBonusBar", Ui("BonusTimerFrame", Ui("BonusTimer", game).transform).transform);
         gui.MoneyIndicatorText = Label("MoneyIndicator", game);
         gui.BonusMenuSessionText = Label("BonusMenuSession", game);
-        gui.SubstrateOfBottle = Ui("BottleSubstrate", game);
+        gui.SubstrateOfBottle = Ui("BottleSubstrate", Ui("GamePanel", game).transform);
         Slider progress = MakeSlider("ProgressSlider", game, 100, null);
         Slider died = MakeSlider("DiedSlider", game, 100, null);
+        died.handleRect.gameObject.SetActive(false);
         Text lastDied = Label("LastDiedScore", game);
         gui.AUnlocked_treasure = Achievement("AUnlockedTreasure", game);
 
@@ -245,11 +248,12 @@ public static partial class SceneBuilder
         Purchaser purchaser, OKController ok, Item potion)
     {
         Transform s = mc.Shop.transform;
+        Transform shopPanel = Ui("ShopPanel", s).transform;
         gui.MoneyCount = Label("ShopMoney", s);
         gui.HealthPanel = Upgrades("Health", s);
         gui.EnergyPanel = Upgrades("Energy", s);
-        gui.HelthCost = Label("HealthCost", s);
-        gui.EnergyCost = Label("EnergyCost", s);
+        gui.HelthCost = Label("HealthCost", shopPanel);
+        gui.EnergyCost = Label("EnergyCost", shopPanel);
         gui.Health_bar_parts = new Scrollbar[3];
         gui.Energy_bar_parts = new Scrollbar[3];
         for (int i = 0; i < 3; i++)
@@ -296,7 +300,7 @@ public static partial class SceneBuilder
         UiButton("Buy40Button", skulls.transform, purchaser.Buy40Skulls);
         UiButton("Buy100Button", skulls.transform, purchaser.Buy100Skulls);
         UiButton("CloseSkulls", skulls.transform, () => skullMenu.IsOpen(false));
-        gui.IOSRestorePurchaseButton = UiButton("RestoreButton", s, purchaser.RestorePurchases).gameObject;
+        gui.IOSRestorePurchaseButton = UiButton("RestoreButton", shopPanel, purchaser.RestorePurchases).gameObject;
         UiButton("OKLoginButton", s, ok.OKLogin);
 
         UiButton("SwitchLeft", s, () => env.SwitchCharacter(false));

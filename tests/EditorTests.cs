@@ -18,16 +18,16 @@ public class EditorTests
             Assert.Contains("inactive", run.Show("Canvas"));
             Assert.False(GameRun.Character.enabled);
             Assert.Equal(10, Placed().Length);
-            run.Do("tap 20 640", "tap 160 640");
+            run.Do("tap 20 1000", "tap 160 1000");
             Assert.Contains("Spikes(Clone) (0.0, -7.0, 0.0)", Placed());
-            run.Do("tap 20 705");
+            run.Do("tap 20 1065");
             Assert.Equal(3, LevelFile(run, "Main/level1.xml").Split("<Name>Spikes</Name>").Length);
-            run.Do("tap 20 670");
+            run.Do("tap 20 1030");
             Assert.Empty(Placed());
-            run.Do("tap 160 705");
+            run.Do("tap 160 1065");
             Assert.Contains("Spikes(Clone) (0.0, -7.0, 0.0)", Placed());
             Assert.Contains("CustomWall (-10.0, -10.0, 0.0)", Placed());
-            run.Do("tap 640 360", "tap 704 360", "tap 704 360", "tap 768 360");
+            run.Do("tap 960 540", "tap 1056 540", "tap 1056 540", "tap 1152 540");
             Assert.Contains("Spikes(Clone) (3.6, -7.0, 0.0)", Placed());
             run.Do("key Z", "key Z");
             Assert.Contains("Spikes(Clone) (0.0, -7.0, 0.0)", Placed());
@@ -48,14 +48,17 @@ public class EditorTests
             run.Do("hold DownArrow", "wait 0.5", "release DownArrow", "scroll 1");
             Assert.True(GameObject.Find("Virtual Player").transform.position.y < -9);
             Assert.True(Camera.main.orthographicSize > 14);
-            run.Do("tap 160 670", "type 7");
+            run.Do("tap 160 1030", "type 7");
             Assert.Equal(7, Object.FindObjectOfType<LevelCreator>().CurrentLevel);
-            run.Do("tap 300 705", "tap 440 610");
+            run.Do("tap 300 1065", "tap 440 970");
             Assert.Equal(WorldTypes.Wurm, HyperConnector.ENV.CurrentLevelPrefab.WorldType);
             Assert.Contains(Placed(), p => p.StartsWith("SublevelExit(Clone)"));
             run.Do("key B");
             Assert.Contains("<Name>SublevelExit</Name>", LevelFile(run, "Wurm/level4.xml"));
             Assert.Contains("<LevelNumber>50</LevelNumber>", LevelFile(run, "Wurm/level50.xml"));
+            run.Do("tap 20 968", "tap 160 335", "tap 20 938", "tap 160 155");
+            Assert.Contains(Placed(), p => p.StartsWith("Heart(Clone)"));
+            Assert.Contains(Placed(), p => p.StartsWith("Bones(Clone)"));
         }
     }
 }

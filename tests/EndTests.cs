@@ -11,6 +11,7 @@ public class EndTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
+            Assert.Contains("inactive", run.Show("DiedSlider Handle"));
             GameRun.Character.CurrentLifes = 10;
             run.Until(() => In(HyperConnector.MC.EndMenu), 10);
             Assert.Contains("text \"30\"", run.Show("EndScore"));

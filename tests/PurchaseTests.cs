@@ -20,8 +20,8 @@ public class PurchaseTests
             Assert.True(GameObject.Find("SkullSubMenu").GetComponent<Animator>().GetBool("IsOpen"));
             Assert.Equal(100, GameRun.Info.MoneyCount);
             Assert.Equal(0, PlayerPrefs.GetInt("NOADS") + PlayerPrefs.GetInt("BUYALL"));
-            run.Do("click RestoreButton", "click OKLoginButton");
-            Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = LinuxPlayer", run.Log);
+            run.Do("click OKLoginButton");
+            Assert.Contains("inactive", run.Show("RestoreButton"));
             Assert.Contains("[ok] auth: not signed in", run.Log);
             Assert.Null(Object.FindObjectOfType<OKController>().IsOKMarket());
             HyperConnector.GUI.ShowAPDBanner();

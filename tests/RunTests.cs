@@ -11,7 +11,8 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
-            RotationController saw = GameObject.Find("Saw(Clone)").GetComponent<RotationController>();
+            RotationController saw = ((GameObject)Object.Instantiate(HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "Saw"), Position + new Vector3(20, -70, 0), Quaternion.identity)).GetComponent<RotationController>();
+            run.Do("frames 1");
             Assert.False(saw.isRotating);
             Assert.True(Position.y < -1);
             Assert.DoesNotContain("text \"0\"", run.Show("ScoreText"));

@@ -52,6 +52,7 @@ public class ShopTests
             Assert.Equal(5, GameRun.Info.BottleLevel);
             Assert.True(HyperConnector.BC.CrystalComplete());
             Assert.Equal(5000 - 560 - 200 - 250, GameRun.Info.MoneyCount);
+            run.Do("click CloseShop", "click LevelChoiceShop");
             Assert.Contains("inactive", run.Show("HealthCost"));
             Assert.Contains("not clickable bought", run.Show("BuyCrystalButton"));
             Assert.False(HyperConnector.SHOP.CanBuyBottle());
