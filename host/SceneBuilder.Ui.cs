@@ -160,8 +160,7 @@ public static partial class SceneBuilder
         gui.Techno = faces[1];
         gui.Jungle = faces[2];
 
-        int[] numbers = { 1, 2, 3, 20, 21, 22, 23, 40, 41, 42, 43, 60 };
-        foreach (int n in numbers)
+        for (int n = 1; n <= 60; n++)
         {
             bool boss = n % 20 == 0;
             string name = boss ? "Boss" + faceNames[n / 20 - 1] : "Level" + n;

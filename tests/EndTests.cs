@@ -44,8 +44,10 @@ public class EndTests
     {
         using (GameRun run = new GameRun())
         {
-            GameRun.Info.LevelsStars[18] = 1;
-            run.Play("BossFire");
+            GameRun.Info.LevelsStars[17] = 1;
+            run.Play("Level19");
+            run.Until(() => In(HyperConnector.MC.LevelWin), 15);
+            run.Do("click WinBackButton", "click BossFire", "wait 0.5", "click PlayButton", "wait 1.5");
             run.Until(() => In(HyperConnector.MC.LevelWin), 15);
             Assert.True(GameRun.Info._FireHellBossKilled);
             Assert.Contains("Defeat the fire pit lord", run.Log);
@@ -75,6 +77,10 @@ public class EndTests
             float y = GameRun.Character.Position.y;
             run.Until(() => run.Log.Contains("[sound] piki"), 4);
             Assert.True(GameRun.Character.Position.y < y - 10);
+            run.Until(() => In(HyperConnector.MC.LevelWin), 15);
+            run.Do("click NextButton", "wait 1.5");
+            Assert.Contains("LEVEL PATH Levels/Main/level4", run.Log);
+            Assert.DoesNotContain("[exception]", run.Log);
         }
     }
 }

@@ -49,7 +49,13 @@ public class SettingsTests
         }
         Application.platform = RuntimePlatform.Android;
         using (GameRun again = new GameRun(folder))
+        {
             Assert.Equal(77, GameRun.Info.MoneyCount);
+            again.Play("Level1");
+            Assert.Contains("LEVEL PATH Levels/Main/level1", again.Log);
+            Assert.DoesNotContain("[exception]", again.Log);
+            Assert.DoesNotContain("text \"0\"", again.Show("ScoreText"));
+        }
     }
 
     [Fact]
