@@ -11,7 +11,7 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
-            RotationController saw = ((GameObject)Object.Instantiate(HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "Saw"), Position + new Vector3(20, -70, 0), Quaternion.identity)).GetComponent<RotationController>();
+            RotationController saw = SceneTests.Spawn("Saw", Position + new Vector3(20, -70, 0)).GetComponent<RotationController>();
             run.Do("frames 1");
             Assert.False(saw.isRotating);
             Assert.True(Position.y < -1);
@@ -24,7 +24,7 @@ public class RunTests
             float x = Position.x;
             run.Do("click LeftButton", "wait 0.3");
             Assert.True(Position.x < x - 0.5f);
-            Transform blade = ((GameObject)Object.Instantiate(HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "MovingBlade"), Position + Vector3.right * 30, Quaternion.identity)).transform.Find("Blade");
+            Transform blade = SceneTests.Spawn("MovingBlade", Position + Vector3.right * 30).transform.Find("Blade");
             run.Do("frames 2", "click PauseButton");
             float y = Position.y;
             Vector3 bladeAt = blade.position;
@@ -70,12 +70,11 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
-            GameObject spikes = HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "Spikes");
             string[] sounds = { null, "damage_startfire", "damage_blade", "saw", "piki", "damage_tesla", "crush" };
             foreach (DamageTypes type in new[] { DamageTypes.Cut, DamageTypes.Saw, DamageTypes.Electric, DamageTypes.Crush, DamageTypes.Acid })
             {
                 int lifes = GameRun.Character.CurrentLifes = GameRun.Character.MaxLifes;
-                GameObject obstacle = (GameObject)Object.Instantiate(spikes, Position + Vector3.down * 2, Quaternion.identity);
+                GameObject obstacle = SceneTests.Spawn("Spikes", Position + Vector3.down * 2);
                 obstacle.GetComponent<StaticObstacle>().TypesDamage = type;
                 run.Until(() => GameRun.Character.CurrentLifes < lifes, 2);
                 if (sounds[(int)type] != null) Assert.Contains("[sound] " + sounds[(int)type], run.Log);
@@ -90,8 +89,7 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
-            GameObject lava = HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "Lava");
-            Object.Instantiate(lava, Position + Vector3.down * 2, Quaternion.identity);
+            SceneTests.Spawn("Lava", Position + Vector3.down * 2);
             run.Until(() => run.Log.Contains("[sound] damage_startfire"), 2);
             Assert.Equal(0, GameRun.Character.CurrentLifes);
             run.Until(() => HyperConnector.MC.CurrentMenu == HyperConnector.MC.EndMenu, 3);
@@ -99,8 +97,7 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
-            GameObject hammer = HyperConnector.ENV.CurrentLevelPrefab.Obstacles.Find(o => o.name == "Hammer");
-            Object.Instantiate(hammer, Position + Vector3.down * 2, Quaternion.identity);
+            SceneTests.Spawn("Hammer", Position + Vector3.down * 2);
             run.Until(() => run.Log.Contains("!!!HAMMER SMASH!!!"), 4);
             Assert.Contains("[sound] Hammer fall", run.Log);
             run.Until(() => HyperConnector.MC.CurrentMenu == HyperConnector.MC.EndMenu, 3);
