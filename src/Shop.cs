@@ -272,9 +272,10 @@ public class Shop : MonoBehaviour
 			else
 			{
 				BuyFeature(number);
+				return;
 			}
 			
-			// FeatureWearing is set even if BuyFeature could not afford the feature.
+			// A feature that BuyFeature bought was put on by it; one it could not afford is not worn.
 			cd.FeatureWearing = number;
 		}
 		

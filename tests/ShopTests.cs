@@ -19,8 +19,10 @@ public class ShopTests
             Assert.Contains(" clickable on sale", run.Show("Feature1"));
             Assert.Equal("Lil outfit 0", GameRun.Character.FeaturePlaced[0].material.name);
             Assert.Equal("Lil outfit 3", GameRun.Character.Hat.material.name);
-            run.Do("click BuyBottleButton", "click Feature2");
+            run.Do("click BuyBottleButton", "click Feature2", "click Feature1");
             Assert.Contains("text \"30\"", run.Show("ShopMoney"));
+            Assert.Equal(0, GameRun.Info.CharactersData[0].FeatureWearing);
+            Assert.Equal(0, GameRun.Character.armor);
             Assert.Equal(0, GameRun.Info.BottleLevel);
             GameRun.Info.MoneyCount = 200;
             run.Do("click BuyBottleButton", "click BuyCrystalButton");
