@@ -83,18 +83,20 @@ public class Shop : MonoBehaviour
 				HyperConnector.GUI.Health_bar_parts[2].value=HyperConnector.GUI.Health_bar_parts[2].value + (1f - HyperConnector.GUI.GetHBars_start_size(2));
 							
 				d.EnergyBought = 7;
+				HyperConnector.PLC.PlayerInfo.EnergyIncrement = d.SetEnergyIncrement();
 				HyperConnector.PLC.CharacterController_.SetEnergy();	
 				
 				HyperConnector.GUI.Energy_bar_parts[0].size=HyperConnector.GUI.Energy_bar_parts[0].size + ((1f - HyperConnector.GUI.GetEnBars_start_size(0)) / 10f);
 				HyperConnector.GUI.Energy_bar_parts[1].size=HyperConnector.GUI.Energy_bar_parts[1].size + ((1f - HyperConnector.GUI.GetEnBars_start_size(1)) / 10f);
 				HyperConnector.GUI.Energy_bar_parts[2].value=HyperConnector.GUI.Energy_bar_parts[2].value + ((1f - HyperConnector.GUI.GetEnBars_start_size(2)) / 10f);
 				
-				// FeaturePutOn reads CurrentCharacter, not chars[i], so the outfit that gets
-				// applied belongs to the active character on every pass.
+				// FeaturePutOn reads CurrentCharacter, not chars[i], so only the active character's
+				// pass puts the outfits on.
 				for (var j = 0; j < 3; j++)
 				{
 					d.Feature[j] = true;
-					FeaturePutOn(j);
+					if(d.Char == HyperConnector.PLC.PlayerInfo.CurrentCharacter)
+						FeaturePutOn(j);
 				}
 			}
 		

@@ -38,8 +38,12 @@ public class PurchaseTests
             Assert.Equal(1, Banners(run));
             Assert.DoesNotContain("show INTERSTITIAL", run.Log);
 
+            run.Do("click SwitchRight", "wait 1.1");
             purchaser.ProcessPurchase(Paid("all_shop"));
             Assert.Equal(7, GameRun.Info.CharactersData[2].HealthBought);
+            Assert.Equal(140, GameRun.Info.MoneyCount);
+            Assert.Equal(170, GameRun.Character.MaxEnergy);
+            Assert.Equal("Fat outfit 2", GameRun.Character.FeaturePlaced[0].material.name);
             Assert.Equal(5, GameRun.Info.BottleLevel);
             run.Do("key R", "frames 1");
             Assert.Contains("color RGBA(1.000, 1.000, 1.000, 0.300)", run.Show("AllShopIcon"));
