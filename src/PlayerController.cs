@@ -104,7 +104,7 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
         }
 
-        www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/CharactersInfo.xml");
+        www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/" + System.IO.Path.GetFileName(filePath));
         yield return www;
         if (www.isDone)
         {
@@ -180,8 +180,8 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
     public void EndGame()
     {
         InGame = false;
-        // Calling with 0 while InGame is already false adds only the session coins to the total.
-        SetMoney(0);
+        // Called while InGame is already false, this banks the session coins once.
+        SetMoney(MoneyInSession);
     }
 
     public void AddMoney(int value)
@@ -201,10 +201,9 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
         }
         else
         {
-            // Two additive writes: the passed value is banked, then the session coins. For
-            // example, with a total of 100, 5 passed and 20 in the session, the total becomes 125.
+            // The passed value is banked; the session coins were banked by EndGame. For
+            // example, with a total of 100 and 5 passed, the total becomes 105.
             Money = value;
-            Money = MoneyInSession;
         }
     }
     void OnApplicationQuit()
@@ -232,7 +231,7 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
             if (BackUpCharacter != null)
             {
-                CharacterController_.CurrentLifes = CharacterController_.CurrentLifes;
+                tmp.CurrentLifes = CharacterController_.CurrentLifes;
             }
             BackUpCharacter = character;
             CharacterController_ = character.GetComponentInChildren<CharacterController_>();
