@@ -275,10 +275,10 @@ public class PlayerData
 			} else {
 				BubbleBonusParams = Utilities.DeserializeFromResources<CharacterPhysicsParams> ("Player/bubble_bonus");
 			}
-			if (System.IO.File.Exists (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "bubble_bonus.xml")){
-				BubbleBonusParams = Deserialize<CharacterPhysicsParams> (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "bubble_bonus.xml");
+			if (System.IO.File.Exists (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "fireball_bonuss.xml")){
+				FireballBonusParams = Deserialize<CharacterPhysicsParams> (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "fireball_bonuss.xml");
 			} else {
-				BubbleBonusParams = Utilities.DeserializeFromResources<CharacterPhysicsParams> ("Player/bubble_bonus");
+				FireballBonusParams = Utilities.DeserializeFromResources<CharacterPhysicsParams> ("Player/fireball_bonuss");
 			}
 			if (System.IO.File.Exists (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "armor_bonus.xml")) {
 				ArmorBonusParams = Deserialize<CharacterPhysicsParams> (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "armor_bonus.xml");
