@@ -23,9 +23,11 @@ public class OKController : MonoBehaviour
 
     #endregion
 
+    // Set by the SDK's callback, which may answer after IsOKMarket returns; a later call reports it.
+    private string is_ok = null;
+
     public string IsOKMarket()
     {
-        string is_ok = null;
         Odnoklassniki.OK.GetInstallSource(delegate (string response){
             if(response != null)
             {
