@@ -60,9 +60,8 @@ public class StaticObstacle : Obstacle
         #region Понижает здоровье игрока если столкновение лавы с телом
         if (TypesDamage == DamageTypes.Lava)
         {
-            // This assumes lava is touched by a collider with a BodyPart; a Player-tagged collider
-            // without one would throw here.
-            if (col.GetComponent<BodyPart>().Part == BodyParts.Body)
+            // A Player-tagged collider without a BodyPart keeps the obstacle's own Damadge.
+            if (col.GetComponent<BodyPart>() != null && col.GetComponent<BodyPart>().Part == BodyParts.Body)
             {
                 Damadge = 500;
             }

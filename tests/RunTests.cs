@@ -97,6 +97,13 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
+            GameObject bar = new GameObject("CageBar") { tag = "Player" };
+            bar.AddComponent<BoxCollider>();
+            bar.AddComponent<Rigidbody>().useGravity = false;
+            SceneTests.Spawn("Lava", Position + Vector3.down * 20);
+            bar.transform.position = Position + Vector3.down * 20;
+            run.Do("frames 2");
+            Assert.True(GameRun.Character.CurrentLifes < GameRun.Character.MaxLifes);
             SceneTests.Spawn("Hammer", Position + Vector3.down * 2);
             run.Until(() => run.Log.Contains("!!!HAMMER SMASH!!!"), 4);
             Assert.Contains("[sound] Hammer fall", run.Log);
