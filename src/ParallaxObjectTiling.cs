@@ -41,9 +41,9 @@ public class ParallaxObjectTiling : MonoBehaviour {
             obj.transform.position = gameObject.transform.position + new Vector3(xSize, 0, 0);
             obj.transform.rotation = gameObject.transform.rotation;
             obj.transform.parent = gameObject.transform;
-            // Local x is set from the world x, which differs from the spawn point unless the
-            // parent sits at the origin with no scale.
-            obj.transform.localPosition = new Vector3(obj.transform.position.x, 0, obj.transform.localPosition.z);
+            // Local x is the spawn point seen from this object, so its position and scale do not
+            // shift the copy.
+            obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, 0, obj.transform.localPosition.z);
             ParallaxObjectTiling p = obj.AddComponent<ParallaxObjectTiling>();
             p.addedLeft = true;
             p.count = 2;
@@ -61,7 +61,7 @@ public class ParallaxObjectTiling : MonoBehaviour {
             obj.transform.position = gameObject.transform.position + new Vector3(-xSize, 0, 0);
             obj.transform.rotation = gameObject.transform.rotation;
             obj.transform.parent = gameObject.transform;
-            obj.transform.localPosition = new Vector3(obj.transform.position.x, 0, obj.transform.localPosition.z);
+            obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, 0, obj.transform.localPosition.z);
             ParallaxObjectTiling p = obj.AddComponent<ParallaxObjectTiling>();
             p.addedRight = true;
             p.count = 2;
@@ -98,6 +98,7 @@ public class ParallaxObjectTiling : MonoBehaviour {
         {
             Destroy(g);
         }
+        count -= Tiling.Count;
         Tiling.Clear();
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,12 @@ public class RunTests
             Assert.Equal(bladeAt, blade.position);
             run.Do("click ResumeButton", "wait 0.3");
             Assert.True(Position.y < y);
+            run.Do("click RightButton", "click RightButton", "click RightButton", "wait 2");
+            ParallaxObjectTiling part = Object.FindObjectsOfType<ParallaxObjectTiling>().First(p => p.addedRight && p.count == 1);
+            float size = part.GetComponent<Renderer>().bounds.size.x;
+            Assert.Equal(part.transform.InverseTransformPoint(part.transform.position + Vector3.right * size).x, part.transform.Find("TO RIGHT").localPosition.x, 3);
+            for (int i = 0; i < 2; i++) { part.transform.Rotate(0, 180, 0); run.Do("frames 2"); }
+            Assert.NotNull(part.transform.Find("TO RIGHT"));
         }
     }
 
