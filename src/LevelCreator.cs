@@ -181,8 +181,11 @@ public class LevelCreator : MonoBehaviour
         _bonusButtons.Clear();
         _decorList.Clear();
         _decorButtons.Clear();
-        // Built before ClearLevel and before the virtual player is destroyed.
-        var path = Application.streamingAssetsPath + "/Levels/" + HyperConnector.ENV.CurrentLevelPrefab.PathToLevels +  "/level" + CurrentLevel + ".xml";
+        // Built before ClearLevel and before the virtual player is destroyed, with the same world
+        // and number mapping as SaveLevel and LoadLevel.
+        WorldTypes w = HyperConnector.ENV.CurrentLevelPrefab.WorldType;
+        int n = w == WorldTypes.TechnoHell ? CurrentLevel + 20 : w == WorldTypes.Jungle ? CurrentLevel + 40 : w == WorldTypes.FireHellBoss ? 1 : w == WorldTypes.TehnoHellBoss ? 2 : w == WorldTypes.JungleHellBoss ? 3 : CurrentLevel;
+        var path = Application.streamingAssetsPath + "/Levels/" + HyperConnector.ENV.CurrentLevelPrefab.PathToLevels +  "/level" + n + ".xml";
         ClearLevel();
         Destroy(_virtualPlayer);
         if (File.Exists(path))
@@ -191,7 +194,8 @@ public class LevelCreator : MonoBehaviour
             FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
             XmlLevel level = serializer.Deserialize(file) as XmlLevel;
             file.Close();
-            // Spawning is re-enabled only when a file was found and handed to SetCustomLevel.
+            // A file found is handed to SetCustomLevel; without one, the environment's own level
+            // is built again below, since Init cleared it.
             HyperConnector.ENV.isCreateAndDestroyObjects = true;
             HyperConnector.ENV.SetCustomLevel(level);
 
@@ -199,6 +203,7 @@ public class LevelCreator : MonoBehaviour
         else
         {
             Debug.Log("Can't load level at " + path);
+            if (HyperConnector.ENV.Level != null) HyperConnector.ENV.SetCustomLevel(HyperConnector.ENV.Level);
         }
 	}
 
@@ -287,13 +292,14 @@ public class LevelCreator : MonoBehaviour
         }
     }
     /// <summary>
-    /// Rewrites levels 1 to 50 of the current world through a load then save round trip. This
+    /// Rewrites levels 1 to 50 of the current world (1 to 20 in the main worlds, which share one
+    /// folder 20 numbers each) through a load then save round trip. This
     /// rewrites each file in the current XmlLevel layout and regenerates Length. Numbers without a
     /// file are saved as levels with only the currently placed objects left after ClearLevel.
     /// </summary>
     void ReSaveLevels()
     {
-        for(int i = 1; i <= 50; i++)
+        for(int i = 1; i <= (HyperConnector.ENV.CurrentLevelPrefab.PathToLevels == "Main" ? 20 : 50); i++)
         {
             CurrentLevel = i;
             LoadLevel();

@@ -44,12 +44,20 @@ public class EditorTests
     {
         using (GameRun run = new GameRun())
         {
-            run.Do("click StartButton", "click Level1", "wait 0.5", "hold LeftControl", "key E", "release LeftControl");
+            GameRun.Info.LevelsStars[21] = 1;
+            run.Do("click StartButton", "click Level23", "wait 0.5", "hold LeftControl", "key E", "release LeftControl");
             run.Do("hold DownArrow", "wait 0.5", "release DownArrow", "scroll 1");
             Assert.True(GameObject.Find("Virtual Player").transform.position.y < -9);
             Assert.True(Camera.main.orthographicSize > 14);
             run.Do("tap 160 1030", "type 7");
             Assert.Equal(7, Object.FindObjectOfType<LevelCreator>().CurrentLevel);
+            run.Do("hold LeftControl", "key E", "release LeftControl");
+            Assert.NotNull(GameObject.Find("Turret(Clone)"));
+            run.Do("hold LeftControl", "key E", "release LeftControl", "key B");
+            Assert.False(File.Exists(Path.Combine(run.Folder, "Assets/StreamingAssets/Levels/Main/level61.xml")));
+            run.Do("tap 160 1030", "type 99", "hold LeftControl", "key E", "release LeftControl");
+            Assert.NotEqual(0, GameObject.Find("Enviroment Obstacles").transform.childCount);
+            run.Do("hold LeftControl", "key E", "release LeftControl");
             run.Do("tap 300 1065", "tap 440 970");
             Assert.Equal(WorldTypes.Wurm, HyperConnector.ENV.CurrentLevelPrefab.WorldType);
             Assert.Contains(Placed(), p => p.StartsWith("SublevelExit(Clone)"));
