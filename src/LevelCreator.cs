@@ -210,7 +210,7 @@ public class LevelCreator : MonoBehaviour
     void Update()
     {
         // Ctrl+E toggles the editor on and off.
-        if (Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.LeftControl))
+        if (Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
         {
             if (Input.GetKeyDown(KeyCode.E))
             {
@@ -262,10 +262,10 @@ public class LevelCreator : MonoBehaviour
                 ZoomCamera(mouseScrollWheel);
 
                 // Each frame with wheel input also changes pan speed by 2, so zooming out slows
-                // panning and zooming in speeds it up.
+                // panning, down to 2, and zooming in speeds it up.
                 if (mouseScrollWheel < 0)
                 {
-                    CameraMoveSpeed -= 2;
+                    CameraMoveSpeed = Mathf.Max(CameraMoveSpeed - 2, 2);
                 }
                 else
                 {
@@ -368,6 +368,7 @@ public class LevelCreator : MonoBehaviour
             o.transform.position = element.Value.transform.position;
             o.transform.rotation = element.Value.transform.rotation;
             o.transform.localScale = element.Value.transform.localScale;
+            Destroy(element.Value);
             _stackCancel.RemoveFirst();
         }
         else
@@ -380,6 +381,7 @@ public class LevelCreator : MonoBehaviour
                     listNode.Value.transform.position = element.Value.transform.position;
                     listNode.Value.transform.rotation = element.Value.transform.rotation;
                     listNode.Value.transform.localScale = element.Value.transform.localScale;
+                    Destroy(element.Value);
                     _stackCancel.RemoveFirst();
                     break;
                 }
