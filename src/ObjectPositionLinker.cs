@@ -108,8 +108,8 @@ public class ObjectPositionLinker : MonoBehaviour
             }
             else if (isFollowX == true)
             {
-                // In x-only mode the object still tracks the target's y, without YPosOffset.
-                _transform.position = Vector3.Lerp(transform.position, new Vector3(targetPositionX, targetPositionY, _transform.position.z), FollowSpeed);
+                // In x-only mode the object keeps its own y.
+                _transform.position = Vector3.Lerp(transform.position, new Vector3(targetPositionX, _transform.position.y, _transform.position.z), FollowSpeed);
             }
             else if (isFollowY == true)
             {

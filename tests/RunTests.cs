@@ -40,6 +40,12 @@ public class RunTests
             Assert.Equal(part.transform.InverseTransformPoint(part.transform.position + Vector3.right * size).x, part.transform.Find("TO RIGHT").localPosition.x, 3);
             for (int i = 0; i < 2; i++) { part.transform.Rotate(0, 180, 0); run.Do("frames 2"); }
             Assert.NotNull(part.transform.Find("TO RIGHT"));
+            ObjectPositionLinker linker = HyperConnector.ENV.EnviromentTransform.GetComponent<ObjectPositionLinker>();
+            linker.isFollowY = false;
+            float envY = linker.transform.position.y;
+            run.Do("click LeftButton", "wait 0.3");
+            Assert.Equal(envY, linker.transform.position.y);
+            Assert.Equal(Position.x, linker.transform.position.x, 1);
         }
     }
 
