@@ -40,10 +40,10 @@ public class WurmObstacle : Obstacle {
     /// Атака
     IEnumerator AttackCorutine()
     {
+        IsAttacking = true;
+
         // The attack waits until the end of the frame before it disables the player's physics.
         yield return new WaitForEndOfFrame();
-
-        IsAttacking = true;
 
         Debug.Log("Atack");
 
@@ -161,7 +161,7 @@ public class WurmObstacle : Obstacle {
         {
             while (distance > 0)
             {
-                target.Translate(target.right * frame_shift);
+                target.Translate(target.right * frame_shift, Space.World);
 
                 distance -= frame_shift;
                 yield return new WaitForEndOfFrame();
@@ -171,7 +171,7 @@ public class WurmObstacle : Obstacle {
         {
             while (distance < 0)
             {
-                target.Translate(-target.right * frame_shift);
+                target.Translate(-target.right * frame_shift, Space.World);
 
                 distance += frame_shift;
                 yield return new WaitForEndOfFrame();
