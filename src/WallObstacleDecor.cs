@@ -18,12 +18,13 @@ public class WallObstacleDecor : WallObject {
     public bool EnableDestroy = true;
 
     /// <summary>
-    /// EnableDestroy can turn off the reaction; nothing here sets it to false after a hit.
+    /// EnableDestroy can turn off the reaction; the first hit sets it to false.
     /// </summary>
     private void OnTriggerEnter(Collider col)
     {
         if (col.tag == "Player" && EnableDestroy == true)
         {
+            EnableDestroy = false;
             foreach (GameObject _eff in Effects)
             {
                 _eff.SetActive(true);
