@@ -376,6 +376,7 @@ public class EnviromentController : MonoBehaviour {
             GameObject parallax_part = new GameObject();
             
             if (musicGroup.Count != 0) {
+                Destroy(parallax_part);
                 parallax_part = Instantiate(musicGroup[UnityEngine.Random.Range(0, musicGroup.Count)]) as GameObject;
                 
             }
