@@ -670,7 +670,9 @@ public class EnviromentController : MonoBehaviour {
 	public  bool SetLocation(WorldTypes w) {
 		_currentLevelPrefab = LevelPrefabs.Find(x => x.WorldType == w);
 		if (_currentLevelPrefab != null) {
-			SetChoicedLevel("1");
+			// SetChoicedLevel turns numbers 1 to 19 into FireHell, so each world starts at its own
+			// first number; 20 keeps a boss world.
+			SetChoicedLevel(w == WorldTypes.TechnoHell ? "21" : w == WorldTypes.Jungle ? "41" : w >= WorldTypes.FireHellBoss ? "20" : "1");
 			return true;
 		} else {
 			Debug.Log("Can't find prefab for World "+w);

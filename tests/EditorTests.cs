@@ -58,6 +58,8 @@ public class EditorTests
             run.Do("tap 160 1030", "type 99", "hold LeftControl", "key E", "release LeftControl");
             Assert.NotEqual(0, GameObject.Find("Enviroment Obstacles").transform.childCount);
             run.Do("hold LeftControl", "key E", "release LeftControl");
+            run.Do("tap 300 1065", "tap 440 1000");
+            Assert.Equal(WorldTypes.Jungle, HyperConnector.ENV.CurrentLevelPrefab.WorldType);
             run.Do("tap 300 1065", "tap 440 970");
             Assert.Equal(WorldTypes.Wurm, HyperConnector.ENV.CurrentLevelPrefab.WorldType);
             Assert.Contains(Placed(), p => p.StartsWith("SublevelExit(Clone)"));
