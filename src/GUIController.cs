@@ -594,7 +594,9 @@ public class GUIController : MonoBehaviour {
 	{
 		if(HyperConnector.ENV.CurrentLevelPrefab != null)
         {
-			ScoreCountBest.text = HyperConnector.PLC.PlayerInfo.current_level_score.ToString();
+			PlayerData info = HyperConnector.PLC.PlayerInfo;
+			WorldTypes world = HyperConnector.ENV.CurrentLevelPrefab.WorldType;
+			ScoreCountBest.text = Mathf.Max(info.current_level_score, world == WorldTypes.FireHell ? info.BestScoreFire : world == WorldTypes.TechnoHell ? info.BestScoreTechno : world == WorldTypes.Jungle ? info.BestScoreJungle : 0).ToString();
         }
 			
 	}

@@ -30,6 +30,7 @@ public class EndTests
             Assert.True(In(HyperConnector.MC.GameMenu));
             GameRun.Character.CurrentLifes = 1;
             run.Until(() => In(HyperConnector.MC.EndMenu), 10);
+            Assert.Matches("text \"7\\d\"", run.Show("BestScoreCount"));
             run.Do("click EndBackButton");
             Assert.Contains("open", run.Show("LevelChoice"));
             Assert.Contains(" clickable", run.Show("Level2"));
