@@ -42,7 +42,7 @@ public class Menu : MonoBehaviour
 
         if (!asi.IsName("Open"))
         {
-            _canv.interactable = _canv.blocksRaycasts = true;
+            _canv.interactable = _canv.blocksRaycasts = false;
         }
         else
         {

@@ -21,6 +21,7 @@ public class MenuTests
             Assert.True(GameObject.Find("ExitMenu").GetComponent<Animator>().GetBool("IsOpen"));
             run.Do("click ExitNo", "click StartButton");
             Assert.Contains("open", run.Show("LevelChoice"));
+            Assert.False(HyperConnector.MC.StartGame.GetComponent<CanvasGroup>().blocksRaycasts);
             run.Do("click LevelChoiceSettings", "click CloseSettings");
             Assert.Contains("open", run.Show("LevelChoice"));
             GameRun.Info.MoneyCount = 321;
