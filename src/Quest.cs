@@ -121,8 +121,8 @@ public class Quest
 	}
 							
 	/// <summary>
-	/// Mirrors the boss result into PlayerInfo. A false value reopens the quest and subscribes it
-	/// again.
+	/// Mirrors the boss result into PlayerInfo. A false value reopens the quest and keeps it
+	/// subscribed once.
 	/// </summary>
 	void CheckBossDefeat(WorldTypes t, bool value)
 	{
@@ -154,6 +154,7 @@ public class Quest
 			else 
 			{
 				IsCompleted = false;
+				Activate(false);
 				Activate(true);
 			}
 		}
