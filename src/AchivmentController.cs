@@ -11,7 +11,7 @@ public class AchivmentController : MonoBehaviour
 {
 	public List<QuestChain> QuestChains = new List<QuestChain>();
 	
-	void OnEnable()
+	void Awake()
 	{
 		LoadAchives();
 	}
@@ -51,7 +51,7 @@ public class AchivmentController : MonoBehaviour
 				             PlayerData.Deserialize<List<QuestChain>>(Application.streamingAssetsPath + "/Player/achivments_empty.xml");
 					
 		// A differing chain count means positions no longer line up, so names are left alone.
-		// Per-chain quest counts are not compared here.
+		// Per-chain quest counts are not compared; names are copied up to the shorter list.
 		if (quests != null && quests.Count != QuestChains.Count)
 		{
 			Debug.Log("Achieves reset failed! Count Mismatch! Resetting is not recommend");
@@ -66,7 +66,7 @@ public class AchivmentController : MonoBehaviour
 				if (QuestChains[i].Name != quests[i].Name) // work as soon as you will edit name quest
 				{ QuestChains[i].Name = quests[i].Name; save = true; } 
 				
-				for (int j = 0; j < QuestChains[i].Quests.Count; j++)
+				for (int j = 0; j < QuestChains[i].Quests.Count && j < quests[i].Quests.Count; j++)
 					if (QuestChains[i].Quests[j].Name != quests[i].Quests[j].Name) // work as soon as you will edit name quest
 					{ QuestChains[i].Quests[j].Name = quests[i].Quests[j].Name; save = true; }
 			}
@@ -76,7 +76,7 @@ public class AchivmentController : MonoBehaviour
 	
 	void Start()
 	{
-		// Chains are activated in Start, after OnEnable has loaded them, so the subscriptions
+		// Chains are activated in Start, after Awake has loaded them, so the subscriptions
 		// attach to the loaded objects.
 		HyperConnector.EV.QuestComplete += QuestComplete;
 		
