@@ -55,13 +55,13 @@ public class ScoreController : MonoBehaviour
 			Debug.Log ("_commonDistance " + _commonDistance);
 			// A score counts downward from StartPosition, so its world y is the negation. Example:
 			// LastDiedScore 120 with StartPosition 20 gives y = -100.
-			_lastDiedPosition = new Vector3(0, -(LastDiedScore - StartPosition), 0);
+			_lastDiedPosition = new Vector3(0, -(LastDiedScore - StartPos), 0);
 			// The death point as a percentage of the distance from the start height to
 			// LowPointOfLevel. Example: start 0, low point -200, death at -100 gives 50.
 			DiedSlider.value = Mathf.Abs((_lastDiedPosition.y - _pointIfStartLevel)/_commonDistance*100);
 
 			DiedSlider.handleRect.gameObject.SetActive (true);
-            // StartPosition is assigned only after the death position above has been computed.
+            // The death position above already counts from StartPos; StartPosition keeps it for CalculatePlace.
             StartPosition = StartPos;
         }
 	}
