@@ -187,7 +187,8 @@ public class TrainEventScript : MonoBehaviour
         if (CallingActon != null)
         {
             CallingActon();
-            // Destroys only this component; the AddListener entry is not removed.
+            // Removes the AddListener entry too, so later clicks do not run the action again.
+            but.onClick.RemoveListener(DoAction);
             Destroy(this);
         }
     }

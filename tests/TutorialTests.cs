@@ -38,6 +38,9 @@ public class TutorialTests
             Assert.Equal("GameMenu", GameObject.Find("LeftButton").transform.parent.name);
             AssertResumed(run, "DriveText");
             Assert.True(GameRun.Character.Position.x < -0.5f);
+            float vx = GameRun.Character.PhysicalController.GetComponent<Rigidbody>().velocity.x;
+            run.Do("click LeftButton");
+            Assert.InRange(vx - GameRun.Character.PhysicalController.GetComponent<Rigidbody>().velocity.x, 0, GameRun.Character._forceVec.x / 60 * 1.1f);
             run.Until(() => HyperConnector.TC.BLackOut.alpha == 1, 3);
             AssertStopped(run, "TimeText");
             run.Do("click BottleButton", "click PauseButton");
