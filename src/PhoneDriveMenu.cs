@@ -24,6 +24,7 @@ public class PhoneDriveMenu : Menu
     public void SetDrive(bool value)
     {
         HyperConnector.PLC.PlayerInfo.UseAcselerator = value;
+        SetWindowActive();
     }
 
     /// <summary>
