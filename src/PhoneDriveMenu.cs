@@ -57,6 +57,7 @@ public class PhoneDriveMenu : Menu
     /// </summary>
     public new void Update()
     {
+        base.Update();
         if (IsOpen != open)
         {
             SetWindowActive();

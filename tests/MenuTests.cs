@@ -22,6 +22,7 @@ public class MenuTests
             run.Do("click ExitNo", "click StartButton");
             Assert.Contains("open", run.Show("LevelChoice"));
             Assert.False(HyperConnector.MC.StartGame.GetComponent<CanvasGroup>().blocksRaycasts);
+            Assert.False(HyperConnector.MC.PhoneDriveMenu.GetComponent<CanvasGroup>().blocksRaycasts);
             run.Do("click LevelChoiceSettings", "click CloseSettings");
             Assert.Contains("open", run.Show("LevelChoice"));
             GameRun.Info.MoneyCount = 321;
