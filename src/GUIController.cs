@@ -736,7 +736,7 @@ public class GUIController : MonoBehaviour {
 		{
 			if(HyperConnector.MC.CurrentMenu.name == "MainMenu")
 			{
-				StartCoroutine(PlayCoroutine(HyperConnector.MC.GameMenu));
+				Play(HyperConnector.MC.GameMenu);
 			}
 			if(HyperConnector.MC.CurrentMenu.name == "EndSession")
 			{
