@@ -24,6 +24,7 @@ public class PhoneDriveMenu : Menu
     public void SetDrive(bool value)
     {
         HyperConnector.PLC.PlayerInfo.UseAcselerator = value;
+        SetWindowActive();
     }
 
     /// <summary>
@@ -56,6 +57,7 @@ public class PhoneDriveMenu : Menu
     /// </summary>
     public new void Update()
     {
+        base.Update();
         if (IsOpen != open)
         {
             SetWindowActive();

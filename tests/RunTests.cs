@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,18 @@ public class RunTests
             Assert.Equal(bladeAt, blade.position);
             run.Do("click ResumeButton", "wait 0.3");
             Assert.True(Position.y < y);
+            run.Do("click RightButton", "click RightButton", "click RightButton", "wait 2");
+            ParallaxObjectTiling part = Object.FindObjectsOfType<ParallaxObjectTiling>().First(p => p.addedRight && p.count == 1);
+            float size = part.GetComponent<Renderer>().bounds.size.x;
+            Assert.Equal(part.transform.InverseTransformPoint(part.transform.position + Vector3.right * size).x, part.transform.Find("TO RIGHT").localPosition.x, 3);
+            for (int i = 0; i < 2; i++) { part.transform.Rotate(0, 180, 0); run.Do("frames 2"); }
+            Assert.NotNull(part.transform.Find("TO RIGHT"));
+            ObjectPositionLinker linker = HyperConnector.ENV.EnviromentTransform.GetComponent<ObjectPositionLinker>();
+            linker.isFollowY = false;
+            float envY = linker.transform.position.y;
+            run.Do("click LeftButton", "wait 0.3");
+            Assert.Equal(envY, linker.transform.position.y);
+            Assert.Equal(Position.x, linker.transform.position.x, 1);
         }
     }
 
@@ -97,6 +110,13 @@ public class RunTests
         using (GameRun run = new GameRun())
         {
             run.Play("Level1");
+            GameObject bar = new GameObject("CageBar") { tag = "Player" };
+            bar.AddComponent<BoxCollider>();
+            bar.AddComponent<Rigidbody>().useGravity = false;
+            SceneTests.Spawn("Lava", Position + Vector3.down * 20);
+            bar.transform.position = Position + Vector3.down * 20;
+            run.Do("frames 2");
+            Assert.True(GameRun.Character.CurrentLifes < GameRun.Character.MaxLifes);
             SceneTests.Spawn("Hammer", Position + Vector3.down * 2);
             run.Until(() => run.Log.Contains("!!!HAMMER SMASH!!!"), 4);
             Assert.Contains("[sound] Hammer fall", run.Log);
