@@ -436,7 +436,7 @@ public class LevelCreator : MonoBehaviour
                 // The prefab asset itself is moved 7 units below the virtual player before
                 // cloning, so the copy spawns in view.
                 _bonuseMenu.Obst.Obstacle.transform.position = _virtualPlayer.transform.position + Vector3.down * 7;
-                GameObject g = Instantiate(_bonuseMenu.Obst.Obstacle) as GameObject;
+                GameObject g = Instantiate(_bonuseMenu.Obst.Obstacle);
                 g.AddComponent<Draggbale>();
                 g.GetComponent<Draggbale>().LC = this;
                 _placedObstacles.Add(g);
@@ -445,7 +445,7 @@ public class LevelCreator : MonoBehaviour
             if (_obstacleMenu.Display(element.Value))
             {
                 _obstacleMenu.Obst.Obstacle.transform.position = _virtualPlayer.transform.position + Vector3.down * 7;
-                GameObject g = Instantiate(_obstacleMenu.Obst.Obstacle) as GameObject;
+                GameObject g = Instantiate(_obstacleMenu.Obst.Obstacle);
                 g.AddComponent<Draggbale>();
                 g.GetComponent<Draggbale>().LC = this;
                 _placedObstacles.Add(g);
@@ -454,7 +454,7 @@ public class LevelCreator : MonoBehaviour
             if (_decorMenu.Display(element.Value))
             {
                 _decorMenu.Obst.Obstacle.transform.position = _virtualPlayer.transform.position + Vector3.down * 7;
-                GameObject g = Instantiate(_decorMenu.Obst.Obstacle) as GameObject;
+                GameObject g = Instantiate(_decorMenu.Obst.Obstacle);
                 g.AddComponent<Draggbale>();
                 g.GetComponent<Draggbale>().LC = this;
                 _placedObstacles.Add(g);
@@ -721,7 +721,7 @@ public class LevelCreator : MonoBehaviour
                     l.transform.position = l_e.Position;
                     l.transform.rotation = Quaternion.Euler(l_e.Rotation);
                     l.transform.localScale = l_e.Scale;
-                    GameObject g = Instantiate(l) as GameObject;
+                    GameObject g = Instantiate(l);
                     g.AddComponent<Draggbale>().LC = this;
                     _placedObstacles.Add(g);
                     l.transform.rotation = actRotation;
