@@ -674,7 +674,6 @@ public class LevelCreator : MonoBehaviour
                     break;
                 }
         }
-        int i = 0;
         if (File.Exists(path))
         {
             XmlSerializer serializer = new XmlSerializer(typeof(XmlLevel));
@@ -727,7 +726,6 @@ public class LevelCreator : MonoBehaviour
                     l.transform.rotation = actRotation;
                     l.transform.localScale = actScale;
                 }
-                i++;
             }
         }
         else
