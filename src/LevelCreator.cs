@@ -680,33 +680,33 @@ public class LevelCreator : MonoBehaviour
             FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
             XmlLevel level = serializer.Deserialize(file) as XmlLevel;
             file.Close();
-            foreach (var l_e in level.Obstacles)
+            foreach (var element in level.Obstacles)
             {
                 // Names are looked up in obstacles, then bonuses, then decoration. The first
                 // prefab list holding a match wins.
-                GameObject l = _obstaclesList.Find(x => x.name == l_e.Name);
-                if (l == null)
+                GameObject prefab = _obstaclesList.Find(x => x.name == element.Name);
+                if (prefab == null)
                 {
-                    l = _bonusList.Find(x => x.name == l_e.Name);
+                    prefab = _bonusList.Find(x => x.name == element.Name);
                 }
-                if (l == null)
+                if (prefab == null)
                 {
-                    l = _decorList.Find(x => x.name == l_e.Name);
+                    prefab = _decorList.Find(x => x.name == element.Name);
                 }
                 
                 // A name matching no prefab is treated as a custom wall and rebuilt from its
                 // stored vertices. It goes into the WallsDraw list, not _placedObstacles.
-                if (l == null)//custom obstacle
+                if (prefab == null)//custom obstacle
                 {
                     GameObject g = new GameObject();
                     CustomObject c = g.AddComponent<CustomObject>();
                     c.Init(_wallDraw.WallTextures, _wallDraw.WallConerTexture, 0);
-                    c.SetVertexes(l_e.Vertices);
+                    c.SetVertexes(element.Vertices);
                     c.CreateObject(Hell_Wall_Variants.Polygon, "Polygon", false);
-                    g.name = l_e.Name;
-                    g.transform.position = l_e.Position;
-                    g.transform.rotation = Quaternion.Euler(l_e.Rotation);
-                    g.transform.localScale = l_e.Scale;
+                    g.name = element.Name;
+                    g.transform.position = element.Position;
+                    g.transform.rotation = Quaternion.Euler(element.Rotation);
+                    g.transform.localScale = element.Scale;
                     g.AddComponent<Draggbale>().LC = this;
                     _wallDraw.CustomObjects.Add(g);
                 }
@@ -715,16 +715,16 @@ public class LevelCreator : MonoBehaviour
                     // The prefab is posed from the saved data so Instantiate copies that pose.
                     // Rotation and scale are put back afterwards, but its position stays at the
                     // loaded value.
-                    var actRotation = l.transform.rotation;
-                    var actScale = l.transform.localScale;
-                    l.transform.position = l_e.Position;
-                    l.transform.rotation = Quaternion.Euler(l_e.Rotation);
-                    l.transform.localScale = l_e.Scale;
-                    GameObject g = Instantiate(l);
+                    var actRotation = prefab.transform.rotation;
+                    var actScale = prefab.transform.localScale;
+                    prefab.transform.position = element.Position;
+                    prefab.transform.rotation = Quaternion.Euler(element.Rotation);
+                    prefab.transform.localScale = element.Scale;
+                    GameObject g = Instantiate(prefab);
                     g.AddComponent<Draggbale>().LC = this;
                     _placedObstacles.Add(g);
-                    l.transform.rotation = actRotation;
-                    l.transform.localScale = actScale;
+                    prefab.transform.rotation = actRotation;
+                    prefab.transform.localScale = actScale;
                 }
             }
         }
