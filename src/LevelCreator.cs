@@ -492,9 +492,9 @@ public class LevelCreator : MonoBehaviour
     {
         XmlLevel level = new XmlLevel();
         level.LevelNumber = CurrentLevel;
-        // Custom walls are appended only for the save. The last i entries are removed again at the
+        // Custom walls are appended only for the save. The last wallCount entries are removed again at the
         // end, so _placedObstacles holds only prefab copies between saves.
-        int i = _wallDraw.CustomObjects.Count;
+        int wallCount = _wallDraw.CustomObjects.Count;
         _placedObstacles.AddRange(_wallDraw.CustomObjects);
         foreach (GameObject g in _placedObstacles)
         {
@@ -619,10 +619,10 @@ public class LevelCreator : MonoBehaviour
             f.Close();
         }
         //add count count in list custom and remove from end count times in list custom objects
-        int j = _placedObstacles.Count;
+        int placedCount = _placedObstacles.Count;
         // With 5 prefab copies and 2 walls, the list has 7 entries and indices 6 and 5 are
         // removed, which are the walls appended above.
-        for(int k = j-1; k >= j - i; k--)
+        for(int k = placedCount-1; k >= placedCount - wallCount; k--)
         {
             _placedObstacles.RemoveAt(k);
         }
