@@ -460,7 +460,7 @@ public class LevelCreator : MonoBehaviour
                 _placedObstacles.Add(g);
             }
 
-            bool lx = false;
+            bool isOverControl = false;
             element = rec.Last;
             // Hit test across every rect, including the 130x300 panel and the extra 100x20 button
             // rect.
@@ -468,12 +468,12 @@ public class LevelCreator : MonoBehaviour
             {
                 if (element.Value.Contains(Event.current.mousePosition))
                 {
-                    lx = true;
+                    isOverControl = true;
                     break;
                 }
                 element = element.Previous;
             }
-            if (lx)
+            if (isOverControl)
             {
                 OnGui = true;
             }
