@@ -73,7 +73,7 @@ public class ParallaxLayerManager : MonoBehaviour {
 		{
 			float xPositionOffset = 0;
 
-            float yPositionOffset = 0;
+            float yPositionOffset;
 
             // The new y stacks the top part directly under the bottom part, centre to centre, and
             // overlaps them by PartsOverlapSize.
@@ -126,7 +126,7 @@ public class ParallaxLayerManager : MonoBehaviour {
 		{
 			float xPositionOffset = 0;
 
-			float yPositionOffset = 0;
+			float yPositionOffset;
 
 			yPositionOffset = _topPart.transform.position.y + _topPart.GetComponent<Renderer>().bounds.size.y / 2 + _bottomPart.GetComponent<Renderer>().bounds.size.y / 2 - PartsOverlapSize;
 
