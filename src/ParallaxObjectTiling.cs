@@ -8,7 +8,7 @@ using UnityEngine;
 public class ParallaxObjectTiling : MonoBehaviour {
 
     private float xSize;
-    private float cnter;
+    private float center;
     private float xr;
     private float xl;
     private bool added;
@@ -84,9 +84,9 @@ public class ParallaxObjectTiling : MonoBehaviour {
         // The edges sit 10 units inside the bounds; for example, a width of 100 centred on 0 gives
         // xl = -40 and xr = 40.
         xSize = GetComponent<Renderer>().bounds.size.x;
-        cnter = GetComponent<Renderer>().bounds.center.x;
-        xl = cnter - (xSize / 2 - 10);
-        xr = cnter + (xSize / 2 - 10);
+        center = GetComponent<Renderer>().bounds.center.x;
+        xl = center - (xSize / 2 - 10);
+        xr = center + (xSize / 2 - 10);
     }
 
     public void Reset()
