@@ -105,7 +105,7 @@ public class ParallaxLayerManager : MonoBehaviour {
                 // for a new random music group at the same position.
                 if (_toppart_backup != _topPart.transform.localPosition.y)
                 {
-                    GameObject _groups = Instantiate(MusicGroups[Random.Range(0, MusicGroups.Count)]);
+                    GameObject musicGroup = Instantiate(MusicGroups[Random.Range(0, MusicGroups.Count)]);
 
                     Vector3 parent_obj_pos = ParallaxLayerParts[nextIndex].transform.position;
 
@@ -113,7 +113,7 @@ public class ParallaxLayerManager : MonoBehaviour {
                     // instance.
                     Destroy(ParallaxLayerParts[nextIndex]);
 
-                    ParallaxLayerParts[nextIndex] = _groups;
+                    ParallaxLayerParts[nextIndex] = musicGroup;
                     ParallaxLayerParts[nextIndex].transform.parent = this.gameObject.transform;
                     ParallaxLayerParts[nextIndex].transform.position = parent_obj_pos;
 
