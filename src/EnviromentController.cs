@@ -377,7 +377,7 @@ public class EnviromentController : MonoBehaviour {
             
             if (musicGroup.Count != 0) {
                 Destroy(parallax_part);
-                parallax_part = Instantiate(musicGroup[UnityEngine.Random.Range(0, musicGroup.Count)]) as GameObject;
+                parallax_part = Instantiate(musicGroup[UnityEngine.Random.Range(0, musicGroup.Count)]);
                 
             }
             if (rotation_sprite) {
