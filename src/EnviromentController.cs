@@ -351,12 +351,10 @@ public class EnviromentController : MonoBehaviour {
 		float layers_y_offset = 30;
 
         int i = 0;
-        bool is_rotation = false;
         foreach (ParallaxLayerPrefab p in _currentLevelPrefab.ParallaxLayers) {
-            is_rotation = p.Rotation;
             // Each later layer sits one unit nearer in z. For example, layers 0, 1 and 2 are
             // placed at z 15, 14 and 13, each relative to EnviromentStartPos.
-            _parallaxLayers.Add(CreateParallaxLayer(new Vector3(0, 0, 15 - i) + EnviromentStartPos, p.SpriteLayerName, p.Speed, layers_y_offset, p.ParallaxLayerSprites, p.ParallaxSideTexture,p.MusicGroup, p.PartsOverlapSize,p.TranspositionTriggerOffsetY,is_rotation));
+            _parallaxLayers.Add(CreateParallaxLayer(new Vector3(0, 0, 15 - i) + EnviromentStartPos, p.SpriteLayerName, p.Speed, layers_y_offset, p.ParallaxLayerSprites, p.ParallaxSideTexture,p.MusicGroup, p.PartsOverlapSize,p.TranspositionTriggerOffsetY,p.Rotation));
             i += 1;
         }
     }
