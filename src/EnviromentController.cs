@@ -402,7 +402,7 @@ public class EnviromentController : MonoBehaviour {
                     z_rot = UnityEngine.Random.Range(0f, 30f);
                 }
                 parallax_part.transform.rotation = Quaternion.Euler(new Vector3(0, 0, z_rot));
-                ParallaxObjectTiling pot = parallax_part.AddComponent<ParallaxObjectTiling>();
+                parallax_part.AddComponent<ParallaxObjectTiling>();
 
             }
             parallax_part.name = parallayxer.name + " part " + i;
