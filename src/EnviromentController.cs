@@ -760,7 +760,7 @@ public class EnviromentController : MonoBehaviour {
             _currentCage = new_cage.GetComponentInChildren<HingeJoint>().gameObject;
             Cage = _currentCage;
             // The character index wraps around both ends of Characters.
-            int next_character_id = Character_id;
+            int next_character_id;
             if (isSwitchToRight) {
                 next_character_id = Character_id + 1;
                 if (next_character_id > Characters.Count - 1) {
