@@ -144,7 +144,7 @@ public class GUIController : MonoBehaviour {
 
         Debug.Log("Crystal is " + false);
 
-        Appodeal.hide(AppodealAds.Unity.Api.Appodeal.BANNER);
+        Appodeal.hide(Appodeal.BANNER);
 
         // A false firstRun opens the shop once, then the flag is flipped so later starts skip it.
         if (!HyperConnector.PLC.PlayerInfo.firstRun)
@@ -167,7 +167,7 @@ public class GUIController : MonoBehaviour {
         
 
 		Appodeal.disableLocationPermissionCheck();
-		Appodeal.initialize(appKey, AppodealAds.Unity.Api.Appodeal.INTERSTITIAL | AppodealAds.Unity.Api.Appodeal.BANNER);
+		Appodeal.initialize(appKey, Appodeal.INTERSTITIAL | Appodeal.BANNER);
         StartCoroutine(WaitPurchaseCheck());
     } 
     /// <summary>
@@ -217,7 +217,7 @@ public class GUIController : MonoBehaviour {
     }
     public void CloseBanner()
     {
-        Appodeal.hide(AppodealAds.Unity.Api.Appodeal.BANNER);
+        Appodeal.hide(Appodeal.BANNER);
     }
 
 	/// <summary>
