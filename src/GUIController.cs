@@ -302,7 +302,6 @@ public class GUIController : MonoBehaviour {
 		Time.timeScale = 1;
 		PlayerPrefs.SetInt("SavedFirstRun" , 1);
 		HyperConnector.PLC.PlayerInfo.ShowLastDiedPos = false;
-		WorldTypes wrdType = HyperConnector.PLC.PlayerInfo.CurrentWorld;
 		HyperConnector.PLC.PlayerInfo.Serialize();
 		HyperConnector.SND.PlayMusic(HyperConnector.MC.LevelChoice);
 		HyperConnector.GFC.ResetLevel();
