@@ -17,7 +17,7 @@ public class GUIElement_ : MonoBehaviour {
 		isDisplayed = isDisplay;
 	
 		GameObject obj = gameObject;
-		float delta = 0;
+		float delta;
 		
 		float horizontalOffesetX; //смещение по горизонтали
 		
