@@ -24,13 +24,13 @@ public class OpacityController : MonoBehaviour
 
     private IEnumerator OpacityCorutine()
     {
-        var tmp_c = _sprite.color;
-        if (tmp_c.a > 0f)
+        var color = _sprite.color;
+        if (color.a > 0f)
         {
             while (_sprite.color.a > 0f)
             {
-                tmp_c.a -= OpacityShift * Time.deltaTime;
-                _sprite.color = tmp_c;
+                color.a -= OpacityShift * Time.deltaTime;
+                _sprite.color = color;
                 yield return new WaitForEndOfFrame();
             }
         }
@@ -38,8 +38,8 @@ public class OpacityController : MonoBehaviour
         {
             while (_sprite.color.a < 1f)
             {
-                tmp_c.a += OpacityShift * Time.deltaTime;
-                _sprite.color = tmp_c;
+                color.a += OpacityShift * Time.deltaTime;
+                _sprite.color = color;
                 yield return new WaitForEndOfFrame();
             }
         }
