@@ -80,8 +80,7 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
     {
 
 
-        string filePath = System.IO.Path.Combine("jar:file://"
-          + Application.dataPath, "/Player/CharactersInfo.xml");
+        string filePath;
 
         // The path points inside the APK's streaming assets. Each request is awaited in turn, and
         // a later file is read only after the earlier one has finished.
@@ -114,8 +113,6 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
         }
 
-        filePath = System.IO.Path.Combine("jar:file://"
-          + Application.streamingAssetsPath, "/Player/player.xml");
         www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/player.xml");
         yield return www;
         if (www.isDone)
@@ -126,8 +123,6 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
 
 
-        filePath = System.IO.Path.Combine("jar:file://"
-          + Application.streamingAssetsPath, "/Player/cage_bonus.xml");
         www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/cage_bonus.xml");
         yield return www;
         if (www.isDone)
@@ -135,16 +130,12 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
             PlayerInfo.CageBonusParams = PlayerData.Deserialize<CharacterPhysicsParams>(www.url);
 
         }
-        filePath = System.IO.Path.Combine("jar:file://"
-          + Application.streamingAssetsPath, "/Player/bubble_bonus.xml");
         www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/bubble_bonus.xml");
         yield return www;
         if (www.isDone)
         {
             PlayerInfo.BubbleBonusParams = PlayerData.Deserialize<CharacterPhysicsParams>(www.url);
         }
-        filePath = System.IO.Path.Combine("jar:file://"
-          + Application.streamingAssetsPath, "/Player/armor_bonus.xml");
         www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/armor_bonus.xml");
         yield return www;
         if (www.isDone)
