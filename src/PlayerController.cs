@@ -56,7 +56,7 @@ public class PlayerController : MonoBehaviour
         // scenes, so reloading this scene does not duplicate it.
         if (GameObject.Find("SoundController(Clone)") == null)
         {
-            GameObject obj = (GameObject)Instantiate(SoundController);
+            GameObject obj = Instantiate(SoundController);
             DontDestroyOnLoad(obj);
             obj.transform.parent = null;
         }
