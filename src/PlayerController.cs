@@ -93,17 +93,17 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
         if (PlayerInfo.IsDemo)
         {
-            filePath = System.IO.Path.Combine("jar:file://"
+            filePath = Path.Combine("jar:file://"
               + Application.streamingAssetsPath, "/Player/CharactersInfoDemo.xml");
         }
         else
         {
-            filePath = System.IO.Path.Combine("jar:file://"
+            filePath = Path.Combine("jar:file://"
                     + Application.streamingAssetsPath, "/Player/CharactersInfo.xml");
 
         }
 
-        www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/" + System.IO.Path.GetFileName(filePath));
+        www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/" + Path.GetFileName(filePath));
         yield return www;
         if (www.isDone)
         {
