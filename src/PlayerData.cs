@@ -137,9 +137,8 @@ public class PlayerData
 	/// </summary>
 	public int GetEnergyBought(){
 		var para = CharactersData.Find(x => x.Char == CurrentCharacter);
-		int counter = para.EnergyBought;
 
-		return counter;
+		return para.EnergyBought;
 	}
 
 	/// <summary>
@@ -147,9 +146,8 @@ public class PlayerData
 	/// </summary>
 	public int GetHealthBought(){
 		var para = CharactersData.Find(x => x.Char == CurrentCharacter);
-		int counter = para.HealthBought;
 
-		return counter;
+		return para.HealthBought;
 	}
 
 	/// <summary>
