@@ -394,24 +394,24 @@ public class PlayerData
 		ButtonActive[] get_EnergyButtons = HyperConnector.GUI.ReturnEnergyButtons();
 		ButtonActive[] get_FeatureButtons = HyperConnector.GUI.ReturnFeatureButtons();
 
-		var em_get_data = CharactersData.Find (char_data => char_data.Char == CurrentCharacter);
+		var characterData = CharactersData.Find (char_data => char_data.Char == CurrentCharacter);
 
-		int get_health_count = em_get_data.HealthBought;
-		int get_energy_count = em_get_data.EnergyBought;
+		int get_health_count = characterData.HealthBought;
+		int get_energy_count = characterData.EnergyBought;
 
 		// The next tier's cost is at index HealthBought+1. When HealthBought is the last index,
 		// there is nothing left to buy and the label is hidden. Example: with 4 tiers and
 		// HealthBought 1, cost[2].x is shown; with HealthBought 3, it is hidden.
-		if (em_get_data.HealthBought != HyperConnector.SHOP.HealthCost.Length-1) {
+		if (characterData.HealthBought != HyperConnector.SHOP.HealthCost.Length-1) {
 			HyperConnector.GUI.HelthCost.gameObject.SetActive(true);
-			HyperConnector.GUI.HelthCost.text = HyperConnector.SHOP.HealthCost[em_get_data.HealthBought+1].x.ToString();
+			HyperConnector.GUI.HelthCost.text = HyperConnector.SHOP.HealthCost[characterData.HealthBought+1].x.ToString();
 		} else {
 			HyperConnector.GUI.HelthCost.gameObject.SetActive(false);
 		}
 
-		if (em_get_data.EnergyBought != HyperConnector.SHOP.EnergyCost.Length-1) {
+		if (characterData.EnergyBought != HyperConnector.SHOP.EnergyCost.Length-1) {
 			HyperConnector.GUI.EnergyCost.gameObject.SetActive(true);
-			HyperConnector.GUI.EnergyCost.text = HyperConnector.SHOP.EnergyCost[em_get_data.EnergyBought+1].x.ToString();
+			HyperConnector.GUI.EnergyCost.text = HyperConnector.SHOP.EnergyCost[characterData.EnergyBought+1].x.ToString();
 		}else {
 			HyperConnector.GUI.EnergyCost.gameObject.SetActive(false);
 		}
@@ -443,7 +443,7 @@ public class PlayerData
 		// Feature must have at least as many entries as there are feature buttons. The last button
 		// processed decides the SelectableQuad position, and an unowned feature resets it to 0.
 		foreach (var item in get_FeatureButtons) {
-			if(em_get_data.Feature[counter]){
+			if(characterData.Feature[counter]){
 				item.SetButtonActivePush(false);
 
 				item.SetInteractible(true); 
@@ -457,7 +457,7 @@ public class PlayerData
 			counter++;
 		}
 
-		HyperConnector.SHOP.FeaturePutOn (em_get_data.FeatureWearing);
+		HyperConnector.SHOP.FeaturePutOn (characterData.FeatureWearing);
 	}
 
 
