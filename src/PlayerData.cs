@@ -155,7 +155,7 @@ public class PlayerData
 	/// least one element. Fields not copied here are not saved.
 	/// </summary>
 	public void Serialize () {
-		UnityEngine.Debug.Log ("Serialization!");
+		Debug.Log ("Serialization!");
 
 		//FOR MAIN PLAYER PROFILE PARAMS
 		Profile [0].CurrentCharacter = CurrentCharacter;
@@ -244,10 +244,10 @@ public class PlayerData
 	/// missing file leaves that field null.
 	/// </summary>
 	public void Deserialize() {
-		UnityEngine.Debug.Log ("Deserialization!");
-		UnityEngine.Debug.Log (IsDemo.ToString());
+		Debug.Log ("Deserialization!");
+		Debug.Log (IsDemo.ToString());
 		if (Application.platform == RuntimePlatform.IPhonePlayer|| Application.platform == RuntimePlatform.Android) {
-			UnityEngine.Debug.Log ("DES FROM Android and iOS");
+			Debug.Log ("DES FROM Android and iOS");
 			if (System.IO.File.Exists (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "PlayerProfile.xml")) {
 				Profile = Deserialize<List <PlayerProfile>> (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "PlayerProfile.xml");
 			} else {
@@ -287,7 +287,7 @@ public class PlayerData
 
 
 		} else {
-			UnityEngine.Debug.Log ("DES FROM Stream");
+			Debug.Log ("DES FROM Stream");
 			// If a file here is missing, Deserialize<T> returns default, and the Profile [0] reads
 			// below then throw.
 			Profile = Deserialize<List <PlayerProfile>> (Application.streamingAssetsPath + "/Player/PlayerProfile.xml");
@@ -302,7 +302,7 @@ public class PlayerData
 
 		// Everything below requires Profile to hold at least one element after loading.
 		CurrentCharacter = Profile [0].CurrentCharacter;
-		UnityEngine.Debug.Log ("CurrentCharacter is:  " + CurrentCharacter);
+		Debug.Log ("CurrentCharacter is:  " + CurrentCharacter);
 		CurrentWorld = Profile [0].CurrentWorld;
 
 
@@ -361,7 +361,7 @@ public class PlayerData
 			BuyCrystalInShop = true;
 			BossCrystalShard = new bool[5];
 		}
-		UnityEngine.Debug.Log (BottleLevel.ToString());
+		Debug.Log (BottleLevel.ToString());
 	}
 
 	/// <summary>
@@ -387,7 +387,7 @@ public class PlayerData
 	/// CharactersData.
 	/// </summary>
 	public void SetCharacterEquip(){
-		UnityEngine.Debug.Log("Set character equip");
+		Debug.Log("Set character equip");
 
 		SetProfilePurchase ();
 		ButtonActive[] get_HealthButtons = HyperConnector.GUI.ReturnHealthButtons();
@@ -495,7 +495,7 @@ public class PlayerData
 			data = (T)serializer.Deserialize (fs);
 			fs.Close ();
 		} else
-			UnityEngine.Debug.LogWarning ("No file at " + path);
+			Debug.LogWarning ("No file at " + path);
 		return data;
 
 	}
