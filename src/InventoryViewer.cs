@@ -28,7 +28,7 @@ public class InventoryViewer : GUIElement_ {
 	{
 		_lastFreeSlotId = Slots.FindIndex(s => s.transform.childCount == 0);
 		Debug.Log("ADD ITEM TO SLOT " + _lastFreeSlotId );
-		GameObject obj = (GameObject)Instantiate(i.gameObject);
+		GameObject obj = Instantiate(i.gameObject);
 		obj.transform.position = Slots[_lastFreeSlotId].transform.position;
 		obj.GetComponent<Renderer>().sortingOrder =  Slots[_lastFreeSlotId].GetComponent<Renderer>().sortingOrder + 1;
 		obj.transform.parent = Slots[_lastFreeSlotId].transform;
