@@ -263,9 +263,9 @@ public class Shop : MonoBehaviour
 				}
 				else if(HyperConnector.PLC.PlayerInfo.CurrentCharacter == CharacterTypes.Lil)
 				{
-					Material Light_Grey = new Material(Shader.Find("Diffuse"));
-					Light_Grey.color = Color.black;
-					HyperConnector.PLC.CharacterController_.Hat.material = Light_Grey;
+					Material blackHatMaterial = new Material(Shader.Find("Diffuse"));
+					blackHatMaterial.color = Color.black;
+					HyperConnector.PLC.CharacterController_.Hat.material = blackHatMaterial;
 				}
 				
 				HyperConnector.GUI.SelectableQuad.SetPosition(number);
