@@ -19,15 +19,15 @@ public class HammerObstacle : StaticObstacle {
             _enableSmash = false;
             isHit = false;
             // Multiplier for the camera's z when building the knock-back force: 80 for the Fat
-            // character, 92 otherwise; the initial 75 is always overwritten.
-            int someToVariable = 75;
+            // character, 92 otherwise.
+            int forceZMultiplier;
             if (HyperConnector.PLC.PlayerInfo.CurrentCharacter == CharacterTypes.Fat)
             {
-                someToVariable = 80;
+                forceZMultiplier = 80;
             }
             else
             {
-                someToVariable = 92;
+                forceZMultiplier = 92;
             }
             Debug.Log("!!!HAMMER SMASH!!!");
 
@@ -60,11 +60,11 @@ public class HammerObstacle : StaticObstacle {
                 // The force goes to Empty's rigidbody when it exists, otherwise to _rigb.
                 if (HyperConnector.PLC.CharacterController_.Empty != null)
                 {
-                    HyperConnector.PLC.CharacterController_.Empty.GetComponent<Rigidbody>().AddForce(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Camera.main.transform.position.z * someToVariable));   
+                    HyperConnector.PLC.CharacterController_.Empty.GetComponent<Rigidbody>().AddForce(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Camera.main.transform.position.z * forceZMultiplier));   
                 }
                 else
                 {
-                    HyperConnector.PLC.CharacterController_._rigb.GetComponent<Rigidbody>().AddForce(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Camera.main.transform.position.z * someToVariable)); 
+                    HyperConnector.PLC.CharacterController_._rigb.GetComponent<Rigidbody>().AddForce(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Camera.main.transform.position.z * forceZMultiplier)); 
                 }
             }
 
