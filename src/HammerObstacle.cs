@@ -45,16 +45,6 @@ public class HammerObstacle : StaticObstacle {
                 Camera.main.GetComponent<BoxCollider>().enabled = true;
 
                 HyperConnector.PLC.CharacterController_.isControlled = false;
-                // forceToBack is computed but not used by the shown code.
-                Vector3 forceToBack = Vector3.zero;
-                if (HyperConnector.PLC.CharacterController_.Empty == null)
-                {
-                    forceToBack = HyperConnector.PLC.CharacterController_.ControllRigidbody.position - Camera.main.transform.position;
-                }
-                else
-                {
-                    forceToBack = HyperConnector.PLC.CharacterController_._rigb.transform.position - Camera.main.transform.position;
-                }
                 
                 HyperConnector.PLC.CharacterController_.SetZeroForce();
                 // The force goes to Empty's rigidbody when it exists, otherwise to _rigb.
