@@ -32,7 +32,7 @@ public class ShootingObstacle : MonoBehaviour
             // turret facing the player.
             Projectile.transform.position = _transform.position;
             Projectile.transform.LookAt(_player);
-            GameObject p = Instantiate(Projectile) as GameObject;
+            GameObject p = Instantiate(Projectile);
             // Every second a shot is fired with force 100 along its facing and destroyed 2 seconds
             // later.
             p.GetComponentInChildren<Rigidbody>().AddForce(p.transform.forward * 100f);
