@@ -7,7 +7,7 @@ public class OKController : MonoBehaviour
 
     private void Start()
     {
-        Odnoklassniki.OK.Init(delegate(bool success)
+        OK.Init(delegate(bool success)
         {
             if(success)
             {
@@ -28,7 +28,7 @@ public class OKController : MonoBehaviour
 
     public string IsOKMarket()
     {
-        Odnoklassniki.OK.GetInstallSource(delegate (string response){
+        OK.GetInstallSource(delegate (string response){
             if(response != null)
             {
                 is_ok = response;
@@ -39,7 +39,7 @@ public class OKController : MonoBehaviour
 
     public void OKLogin()
     {
-        Odnoklassniki.OK.Auth(delegate (bool success)
+        OK.Auth(delegate (bool success)
         {
             if(success)
             {
