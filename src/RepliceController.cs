@@ -100,7 +100,7 @@ public class RepliceController : MonoBehaviour
         StartCoroutine(DissapearDialog());
     }
 
-    private IEnumerator ShowCloudBossDefeat(int LevelNumber)
+    private IEnumerator ShowCloudBossDefeat(int number)
     {
         yield return new WaitForSeconds(1f);
         // Player control is taken away before the defeat line is shown.
@@ -109,7 +109,7 @@ public class RepliceController : MonoBehaviour
         CloudDialog.transform.SetParent(HyperConnector.MC.GameMenu.transform);
         CloudDialog.SetActive(true);
         // The number indexes PitlordDeadDialogs directly, so it must be below the list's Count.
-        ReplicesAfterDead rad = PitlordDeadDialogs[LevelNumber];
+        ReplicesAfterDead rad = PitlordDeadDialogs[number];
         if (rad != null && rad.PitlordSays != null)
         {
             Dialog.text = rad.PitlordSays;
