@@ -351,12 +351,10 @@ public class EnviromentController : MonoBehaviour {
 		float layers_y_offset = 30;
 
         int i = 0;
-        bool is_rotation = false;
         foreach (ParallaxLayerPrefab p in _currentLevelPrefab.ParallaxLayers) {
-            is_rotation = p.Rotation;
             // Each later layer sits one unit nearer in z. For example, layers 0, 1 and 2 are
             // placed at z 15, 14 and 13, each relative to EnviromentStartPos.
-            _parallaxLayers.Add(CreateParallaxLayer(new Vector3(0, 0, 15 - i) + EnviromentStartPos, p.SpriteLayerName, p.Speed, layers_y_offset, p.ParallaxLayerSprites, p.ParallaxSideTexture,p.MusicGroup, p.PartsOverlapSize,p.TranspositionTriggerOffsetY,is_rotation));
+            _parallaxLayers.Add(CreateParallaxLayer(new Vector3(0, 0, 15 - i) + EnviromentStartPos, p.SpriteLayerName, p.Speed, layers_y_offset, p.ParallaxLayerSprites, p.ParallaxSideTexture,p.MusicGroup, p.PartsOverlapSize,p.TranspositionTriggerOffsetY,p.Rotation));
             i += 1;
         }
     }
@@ -377,7 +375,7 @@ public class EnviromentController : MonoBehaviour {
             
             if (musicGroup.Count != 0) {
                 Destroy(parallax_part);
-                parallax_part = Instantiate(musicGroup[UnityEngine.Random.Range(0, musicGroup.Count)]) as GameObject;
+                parallax_part = Instantiate(musicGroup[UnityEngine.Random.Range(0, musicGroup.Count)]);
                 
             }
             if (rotation_sprite) {
@@ -404,7 +402,7 @@ public class EnviromentController : MonoBehaviour {
                     z_rot = UnityEngine.Random.Range(0f, 30f);
                 }
                 parallax_part.transform.rotation = Quaternion.Euler(new Vector3(0, 0, z_rot));
-                ParallaxObjectTiling pot = parallax_part.AddComponent<ParallaxObjectTiling>();
+                parallax_part.AddComponent<ParallaxObjectTiling>();
 
             }
             parallax_part.name = parallayxer.name + " part " + i;
@@ -762,7 +760,7 @@ public class EnviromentController : MonoBehaviour {
             _currentCage = new_cage.GetComponentInChildren<HingeJoint>().gameObject;
             Cage = _currentCage;
             // The character index wraps around both ends of Characters.
-            int next_character_id = Character_id;
+            int next_character_id;
             if (isSwitchToRight) {
                 next_character_id = Character_id + 1;
                 if (next_character_id > Characters.Count - 1) {

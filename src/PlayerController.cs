@@ -56,7 +56,7 @@ public class PlayerController : MonoBehaviour
         // scenes, so reloading this scene does not duplicate it.
         if (GameObject.Find("SoundController(Clone)") == null)
         {
-            GameObject obj = (GameObject)Instantiate(SoundController);
+            GameObject obj = Instantiate(SoundController);
             DontDestroyOnLoad(obj);
             obj.transform.parent = null;
         }
@@ -80,8 +80,7 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
     {
 
 
-        string filePath = System.IO.Path.Combine("jar:file://"
-          + Application.dataPath, "/Player/CharactersInfo.xml");
+        string filePath;
 
         // The path points inside the APK's streaming assets. Each request is awaited in turn, and
         // a later file is read only after the earlier one has finished.
@@ -94,17 +93,17 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
         if (PlayerInfo.IsDemo)
         {
-            filePath = System.IO.Path.Combine("jar:file://"
+            filePath = Path.Combine("jar:file://"
               + Application.streamingAssetsPath, "/Player/CharactersInfoDemo.xml");
         }
         else
         {
-            filePath = System.IO.Path.Combine("jar:file://"
+            filePath = Path.Combine("jar:file://"
                     + Application.streamingAssetsPath, "/Player/CharactersInfo.xml");
 
         }
 
-        www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/" + System.IO.Path.GetFileName(filePath));
+        www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/" + Path.GetFileName(filePath));
         yield return www;
         if (www.isDone)
         {
@@ -114,8 +113,6 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
         }
 
-        filePath = System.IO.Path.Combine("jar:file://"
-          + Application.streamingAssetsPath, "/Player/player.xml");
         www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/player.xml");
         yield return www;
         if (www.isDone)
@@ -126,8 +123,6 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
 
 
-        filePath = System.IO.Path.Combine("jar:file://"
-          + Application.streamingAssetsPath, "/Player/cage_bonus.xml");
         www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/cage_bonus.xml");
         yield return www;
         if (www.isDone)
@@ -135,16 +130,12 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
             PlayerInfo.CageBonusParams = PlayerData.Deserialize<CharacterPhysicsParams>(www.url);
 
         }
-        filePath = System.IO.Path.Combine("jar:file://"
-          + Application.streamingAssetsPath, "/Player/bubble_bonus.xml");
         www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/bubble_bonus.xml");
         yield return www;
         if (www.isDone)
         {
             PlayerInfo.BubbleBonusParams = PlayerData.Deserialize<CharacterPhysicsParams>(www.url);
         }
-        filePath = System.IO.Path.Combine("jar:file://"
-          + Application.streamingAssetsPath, "/Player/armor_bonus.xml");
         www = new WWW("jar:file://" + Application.dataPath + "!/assets/StreamingAssets/Player/armor_bonus.xml");
         yield return www;
         if (www.isDone)

@@ -137,9 +137,8 @@ public class PlayerData
 	/// </summary>
 	public int GetEnergyBought(){
 		var para = CharactersData.Find(x => x.Char == CurrentCharacter);
-		int counter = para.EnergyBought;
 
-		return counter;
+		return para.EnergyBought;
 	}
 
 	/// <summary>
@@ -147,9 +146,8 @@ public class PlayerData
 	/// </summary>
 	public int GetHealthBought(){
 		var para = CharactersData.Find(x => x.Char == CurrentCharacter);
-		int counter = para.HealthBought;
 
-		return counter;
+		return para.HealthBought;
 	}
 
 	/// <summary>
@@ -157,7 +155,7 @@ public class PlayerData
 	/// least one element. Fields not copied here are not saved.
 	/// </summary>
 	public void Serialize () {
-		UnityEngine.Debug.Log ("Serialization!");
+		Debug.Log ("Serialization!");
 
 		//FOR MAIN PLAYER PROFILE PARAMS
 		Profile [0].CurrentCharacter = CurrentCharacter;
@@ -246,10 +244,10 @@ public class PlayerData
 	/// missing file leaves that field null.
 	/// </summary>
 	public void Deserialize() {
-		UnityEngine.Debug.Log ("Deserialization!");
-		UnityEngine.Debug.Log (IsDemo.ToString());
+		Debug.Log ("Deserialization!");
+		Debug.Log (IsDemo.ToString());
 		if (Application.platform == RuntimePlatform.IPhonePlayer|| Application.platform == RuntimePlatform.Android) {
-			UnityEngine.Debug.Log ("DES FROM Android and iOS");
+			Debug.Log ("DES FROM Android and iOS");
 			if (System.IO.File.Exists (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "PlayerProfile.xml")) {
 				Profile = Deserialize<List <PlayerProfile>> (Application.persistentDataPath + System.IO.Path.DirectorySeparatorChar + "PlayerProfile.xml");
 			} else {
@@ -289,7 +287,7 @@ public class PlayerData
 
 
 		} else {
-			UnityEngine.Debug.Log ("DES FROM Stream");
+			Debug.Log ("DES FROM Stream");
 			// If a file here is missing, Deserialize<T> returns default, and the Profile [0] reads
 			// below then throw.
 			Profile = Deserialize<List <PlayerProfile>> (Application.streamingAssetsPath + "/Player/PlayerProfile.xml");
@@ -304,7 +302,7 @@ public class PlayerData
 
 		// Everything below requires Profile to hold at least one element after loading.
 		CurrentCharacter = Profile [0].CurrentCharacter;
-		UnityEngine.Debug.Log ("CurrentCharacter is:  " + CurrentCharacter);
+		Debug.Log ("CurrentCharacter is:  " + CurrentCharacter);
 		CurrentWorld = Profile [0].CurrentWorld;
 
 
@@ -363,7 +361,7 @@ public class PlayerData
 			BuyCrystalInShop = true;
 			BossCrystalShard = new bool[5];
 		}
-		UnityEngine.Debug.Log (BottleLevel.ToString());
+		Debug.Log (BottleLevel.ToString());
 	}
 
 	/// <summary>
@@ -389,31 +387,31 @@ public class PlayerData
 	/// CharactersData.
 	/// </summary>
 	public void SetCharacterEquip(){
-		UnityEngine.Debug.Log("Set character equip");
+		Debug.Log("Set character equip");
 
 		SetProfilePurchase ();
 		ButtonActive[] get_HealthButtons = HyperConnector.GUI.ReturnHealthButtons();
 		ButtonActive[] get_EnergyButtons = HyperConnector.GUI.ReturnEnergyButtons();
 		ButtonActive[] get_FeatureButtons = HyperConnector.GUI.ReturnFeatureButtons();
 
-		var em_get_data = CharactersData.Find (char_data => char_data.Char == CurrentCharacter);
+		var characterData = CharactersData.Find (char_data => char_data.Char == CurrentCharacter);
 
-		int get_health_count = em_get_data.HealthBought;
-		int get_energy_count = em_get_data.EnergyBought;
+		int get_health_count = characterData.HealthBought;
+		int get_energy_count = characterData.EnergyBought;
 
 		// The next tier's cost is at index HealthBought+1. When HealthBought is the last index,
 		// there is nothing left to buy and the label is hidden. Example: with 4 tiers and
 		// HealthBought 1, cost[2].x is shown; with HealthBought 3, it is hidden.
-		if (em_get_data.HealthBought != HyperConnector.SHOP.HealthCost.Length-1) {
+		if (characterData.HealthBought != HyperConnector.SHOP.HealthCost.Length-1) {
 			HyperConnector.GUI.HelthCost.gameObject.SetActive(true);
-			HyperConnector.GUI.HelthCost.text = HyperConnector.SHOP.HealthCost[em_get_data.HealthBought+1].x.ToString();
+			HyperConnector.GUI.HelthCost.text = HyperConnector.SHOP.HealthCost[characterData.HealthBought+1].x.ToString();
 		} else {
 			HyperConnector.GUI.HelthCost.gameObject.SetActive(false);
 		}
 
-		if (em_get_data.EnergyBought != HyperConnector.SHOP.EnergyCost.Length-1) {
+		if (characterData.EnergyBought != HyperConnector.SHOP.EnergyCost.Length-1) {
 			HyperConnector.GUI.EnergyCost.gameObject.SetActive(true);
-			HyperConnector.GUI.EnergyCost.text = HyperConnector.SHOP.EnergyCost[em_get_data.EnergyBought+1].x.ToString();
+			HyperConnector.GUI.EnergyCost.text = HyperConnector.SHOP.EnergyCost[characterData.EnergyBought+1].x.ToString();
 		}else {
 			HyperConnector.GUI.EnergyCost.gameObject.SetActive(false);
 		}
@@ -445,7 +443,7 @@ public class PlayerData
 		// Feature must have at least as many entries as there are feature buttons. The last button
 		// processed decides the SelectableQuad position, and an unowned feature resets it to 0.
 		foreach (var item in get_FeatureButtons) {
-			if(em_get_data.Feature[counter]){
+			if(characterData.Feature[counter]){
 				item.SetButtonActivePush(false);
 
 				item.SetInteractible(true); 
@@ -459,7 +457,7 @@ public class PlayerData
 			counter++;
 		}
 
-		HyperConnector.SHOP.FeaturePutOn (em_get_data.FeatureWearing);
+		HyperConnector.SHOP.FeaturePutOn (characterData.FeatureWearing);
 	}
 
 
@@ -497,7 +495,7 @@ public class PlayerData
 			data = (T)serializer.Deserialize (fs);
 			fs.Close ();
 		} else
-			UnityEngine.Debug.LogWarning ("No file at " + path);
+			Debug.LogWarning ("No file at " + path);
 		return data;
 
 	}
