@@ -13,12 +13,12 @@ public class Data
 	public bool[] Feature = new bool[3];
 	public int FeatureWearing = -1;
 
-	public int SetHealthIncrement()
+	public int GetHealthIncrement()
 	{
 		return HealthBought * _INCREMENT_PER_UPGRADE;
 	}
 
-	public int SetEnergyIncrement()
+	public int GetEnergyIncrement()
 	{
 		return EnergyBought * _INCREMENT_PER_UPGRADE;
 	}
@@ -28,12 +28,12 @@ public class Data
 	/// </summary>
 	public void HealthFromInc()
 	{
-		HyperConnector.PLC.PlayerInfo.HealthIncrement = SetHealthIncrement();
+		HyperConnector.PLC.PlayerInfo.HealthIncrement = GetHealthIncrement();
 	}
 
 	public void EnergyFromInc()
 	{
-		HyperConnector.PLC.PlayerInfo.EnergyIncrement = SetEnergyIncrement();
+		HyperConnector.PLC.PlayerInfo.EnergyIncrement = GetEnergyIncrement();
 	}
 
 	public override bool Equals(object obj)

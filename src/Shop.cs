@@ -71,7 +71,7 @@ public class Shop : MonoBehaviour
 				Data d = HyperConnector.PLC.PlayerInfo.CharactersData.Find(x => x.Char == chars[i]);
 				// Level 7 is the same ceiling that BuyHealth enforces with HealthBought < 7.
 				d.HealthBought = 7;
-				HyperConnector.PLC.PlayerInfo.HealthIncrement = d.SetHealthIncrement();				
+				HyperConnector.PLC.PlayerInfo.HealthIncrement = d.GetHealthIncrement();				
 				HyperConnector.PLC.CharacterController_.SetHealth();
 				
 				HyperConnector.PLC.PlayerInfo.SetCharacterEquip();
@@ -83,7 +83,7 @@ public class Shop : MonoBehaviour
 				HyperConnector.GUI.Health_bar_parts[2].value=HyperConnector.GUI.Health_bar_parts[2].value + (1f - HyperConnector.GUI.GetHBars_start_size(2));
 							
 				d.EnergyBought = 7;
-				HyperConnector.PLC.PlayerInfo.EnergyIncrement = d.SetEnergyIncrement();
+				HyperConnector.PLC.PlayerInfo.EnergyIncrement = d.GetEnergyIncrement();
 				HyperConnector.PLC.CharacterController_.SetEnergy();	
 				
 				HyperConnector.GUI.Energy_bar_parts[0].size=HyperConnector.GUI.Energy_bar_parts[0].size + ((1f - HyperConnector.GUI.GetEnBars_start_size(0)) / 10f);
@@ -140,7 +140,7 @@ public class Shop : MonoBehaviour
 				
 				HyperConnector.PLC.AddMoney(-(int)HealthCost[d.HealthBought].x);
 				
-				HyperConnector.PLC.PlayerInfo.HealthIncrement = d.SetHealthIncrement();
+				HyperConnector.PLC.PlayerInfo.HealthIncrement = d.GetHealthIncrement();
 				HyperConnector.PLC.CharacterController_.SetHealth();
 
 				HyperConnector.PLC.PlayerInfo.SetCharacterEquip();
@@ -179,7 +179,7 @@ public class Shop : MonoBehaviour
 				
 				HyperConnector.PLC.AddMoney(-(int)EnergyCost[d.EnergyBought].x);
 				
-				HyperConnector.PLC.PlayerInfo.EnergyIncrement = d.SetEnergyIncrement();
+				HyperConnector.PLC.PlayerInfo.EnergyIncrement = d.GetEnergyIncrement();
 				HyperConnector.PLC.CharacterController_.SetEnergy();
 				
 				HyperConnector.PLC.PlayerInfo.SetCharacterEquip();
