@@ -41,7 +41,7 @@ public class LoaclizationController
     /// Matches the key against the "meaning" attribute of top-level TextAsset elements; an unknown
     /// key logs an error and returns "".
     /// </summary>
-    public static string GetText(string translated_text)
+    public static string GetText(string key)
     {
         string value = "";
         string fileName = "LocalizationTextAsset";
@@ -51,7 +51,7 @@ public class LoaclizationController
 
         var textAssetElements =
             from el in xml.Elements("TextAsset")
-            where (string) el.Attribute("meaning") == translated_text
+            where (string) el.Attribute("meaning") == key
             select el;
 
         if (textAssetElements.Count() > 0)
@@ -61,7 +61,7 @@ public class LoaclizationController
         }
         else
         {
-            Debug.LogError("No phrase in localization " + translated_text);
+            Debug.LogError("No phrase in localization " + key);
             return value;
         }
         
