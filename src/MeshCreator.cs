@@ -42,13 +42,13 @@ public class MeshCreator : MonoBehaviour
 
         return texture;
     }
-    GameObject CreateGameobject(Vector3 position,Vector3 rotation, Mesh mesh,string shader_pass= "Unlit/Transparent" )
+    GameObject CreateGameobject(Vector3 position,Vector3 rotation, Mesh mesh,string shaderName= "Unlit/Transparent" )
     {
         GameObject gameObject = new GameObject("Generated Object");
         gameObject.AddComponent<MeshFilter>().mesh = mesh;
         gameObject.AddComponent<MeshRenderer>();
 
-        Material material = new Material(Shader.Find(shader_pass));
+        Material material = new Material(Shader.Find(shaderName));
 
         gameObject.GetComponent<Renderer>().material = material;
 
