@@ -67,7 +67,6 @@ public class PlayerController : MonoBehaviour
         HyperConnector.GUI.MoneyCount.text = PlayerInfo.MoneyCount.ToString();
         HyperConnector.GUI.MoneyCountMainMenu.text = PlayerInfo.MoneyCount.ToString();
 
-PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
 
         HyperConnector.LC.Init();
@@ -148,7 +147,6 @@ PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
 
         HyperConnector.GUI.MoneyCount.text = PlayerInfo.MoneyCount.ToString();
 
-        PlayerInfo.CurrentWorld = PlayerInfo.CurrentWorld;
         PlayerInfo.InitData();
     }
     IEnumerator Start()
