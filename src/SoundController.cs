@@ -12,7 +12,7 @@ public class SoundController : MonoBehaviour
 	public AudioSource MenuMusic;
 	public AudioSource GameMusic;
 
-	public void PlaySound(string sound_name, float delay = 0, bool temp = true)
+	public void PlaySound(string sound_name, float delay = 0, bool noOverlap = true)
 	{
 		SoundsRandomly group = Sounds.Find(x => x.Name == sound_name);
 		if (group == null)
@@ -21,15 +21,15 @@ public class SoundController : MonoBehaviour
 			return;
 		}
 		if (delay > 0)
-			StartCoroutine(PlayLater(group, delay, temp));
+			StartCoroutine(PlayLater(group, delay, noOverlap));
 		else
-			group.Play(temp);
+			group.Play(noOverlap);
 	}
 
-	private IEnumerator PlayLater(SoundsRandomly group, float delay, bool temp)
+	private IEnumerator PlayLater(SoundsRandomly group, float delay, bool noOverlap)
 	{
 		yield return new WaitForSeconds(delay);
-		group.Play(temp);
+		group.Play(noOverlap);
 	}
 
 	public void SetSound()

@@ -10,10 +10,10 @@ public class SoundsRandomly
     public List<AudioSource> Sounds = new List<AudioSource>();
     
     /// <summary>
-    /// With temp true a new random clip starts only once the previous pick has finished; with temp
+    /// With noOverlap true a new random clip starts only once the previous pick has finished; with noOverlap
     /// false a random clip always plays, overlapping anything already playing.
     /// </summary>
-    public void Play(bool temp = true)
+    public void Play(bool noOverlap = true)
     {
         if(Temp == null)
         {
@@ -23,12 +23,12 @@ public class SoundsRandomly
             return;
         }
         
-        if (!Temp.isPlaying && temp)
+        if (!Temp.isPlaying && noOverlap)
         {
             Temp = Sounds[Random.Range(0, Sounds.Count)];
             Temp.Play();
         }
-        else if(!temp)
+        else if(!noOverlap)
         {
             Sounds[Random.Range(0, Sounds.Count)].Play();
         }
